@@ -1,0 +1,25 @@
+using System;
+using ProtoBuf.Meta;
+
+namespace ProtoBuf.Serializers
+{
+	internal sealed class UriDecorator : ProtoDecoratorBase
+	{
+		private static readonly Type expectedType = typeof(Uri);
+        public UriDecorator(ProtoBuf.Meta.TypeModel model, IProtoSerializer tail) : base(tail) { }
+		public override Type ExpectedType { get { return expectedType; } }
+		public override bool RequiresOldValue { get { return false; } }
+		public override bool ReturnsValue { get { return true; } }
+
+		public override void Write(object value, ProtoWriter dest){
+			// AbsoluteUri throws for a relative Uri, so only absolute links can be written.
+			Tail.Write(((Uri)value).AbsoluteUri, dest);
+		}
+        public override object Read(object value, ProtoReader source)
+		{
+			string s = (string)Tail.Read(null, source);
+			// An empty string reads back as null rather than as a Uri.
+			return s.Length == 0 ? null : new Uri(s);
+		}
+	}
+}
