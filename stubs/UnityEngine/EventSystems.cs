@@ -1,0 +1,27 @@
+// Stand-in for Unity's event system: a pointer click reaches every IPointerClickHandler on the object.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+
+    public class BaseEventData { }
+    public class PointerEventData : BaseEventData
+    {
+        public GameObject pointerPress { get; set; }
+        public Vector2 position { get; set; }
+    }
+
+    public class UIBehaviour : MonoBehaviour { }
+
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
+    {
+        public virtual void OnPointerClick(PointerEventData eventData) { }
+        public virtual void OnPointerDown(PointerEventData eventData) { }
+        public virtual void OnPointerUp(PointerEventData eventData) { }
+    }
+}
