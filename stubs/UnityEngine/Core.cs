@@ -3,134 +3,271 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Text;
 
 namespace UnityEngine
 {
     public class Object
     {
-        public string name { get; set; }
-        public static bool operator ==(Object a, Object b) => throw null;
+        private string mName;
+        internal bool destroyed;
+        public string name
+        {
+            get => this is Component c && c.go is not null ? c.go.mName : mName;
+            set { if (this is Component c && c.go is not null) c.go.mName = value; else mName = value; }
+        }
+        public static bool operator ==(Object a, Object b) =>
+            ReferenceEquals(a, b) || (a is null ? b.destroyed : b is null && a.destroyed);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => throw null;
-        public override bool Equals(object o) => throw null;
-        public override int GetHashCode() => throw null;
+        public static implicit operator bool(Object o) => o is not null && !o.destroyed;
+        public override bool Equals(object o) => o is Object x ? this == x : o == null && destroyed;
+        public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name;
-        public static T Instantiate<T>(T original) where T : Object => throw null;
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => throw null;
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => throw null;
-        public static Object Instantiate(Object original) => throw null;
-        public static void Destroy(Object obj) => throw null;
-        public static void Destroy(Object obj, float t) => throw null;
-        public static void DestroyImmediate(Object obj) => throw null;
-        public static void DontDestroyOnLoad(Object target) => throw null;
+        public static T Instantiate<T>(T original) where T : Object => (T)Runtime.Clone(original, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Runtime.Clone(original, parent);
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Runtime.Clone(original, parent);
+        public static Object Instantiate(Object original) => Runtime.Clone(original, null);
+        public static void Destroy(Object obj) => Destroy(obj, 0);
+        public static void Destroy(Object obj, float t) { if (obj) Runtime.destroys.Add((obj, Time.time + t)); }
+        public static void DestroyImmediate(Object obj) => Runtime.Kill(obj);
+        public static void DontDestroyOnLoad(Object target)
+        {
+            var go = target as GameObject ?? (target as Component)?.go;
+            if (go) go.tr.Root.go.kept = true;
+        }
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (var r in Runtime.roots.ToArray())
+                if (r.go.Find<T>(false, true, true).FirstOrDefault() is T found) return found;
+            return null;
+        }
+        internal Object Copy() => (Object)MemberwiseClone();
     }
 
     public sealed class GameObject : Object
     {
-        public GameObject() => throw null;
-        public GameObject(string name) => throw null;
-        public GameObject(string name, params Type[] components) => throw null;
-        public Transform transform => throw null;
+        internal readonly List<Component> comps = new List<Component>();
+        internal readonly RectTransform tr;
+        internal bool self = true, prefab, kept;
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name)
+        {
+            this.name = name;
+            tr = new RectTransform { go = this };
+            comps.Add(tr);
+            Runtime.roots.Add(tr);
+        }
+        public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
+        public Transform transform => tr;
         public GameObject gameObject => this;
-        public bool activeSelf => throw null;
-        public bool activeInHierarchy => throw null;
-        public void SetActive(bool value) => throw null;
-        public T AddComponent<T>() where T : Component => throw null;
-        public Component AddComponent(Type type) => throw null;
-        public T GetComponent<T>() => throw null;
-        public Component GetComponent(Type type) => throw null;
-        public T[] GetComponents<T>() => throw null;
-        public T GetComponentInChildren<T>() => throw null;
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => throw null;
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => throw null;
-        public void SendMessage(string methodName) => throw null;
-        public void SendMessage(string methodName, object value) => throw null;
-        public static GameObject Find(string name) => throw null;
+        public bool activeSelf => self;
+        public bool activeInHierarchy => self && !destroyed && (tr.p is null ? !prefab : tr.p.go.activeInHierarchy);
+        public void SetActive(bool value)
+        {
+            if (self == value) return;
+            self = value;
+            Runtime.Sync(this);
+        }
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        public Component AddComponent(Type type)
+        {
+            var c = AddRaw(type);
+            if (activeInHierarchy) Runtime.Wake(c);
+            return c;
+        }
+        internal Component AddRaw(Type type)
+        {
+            if (typeof(Transform).IsAssignableFrom(type)) return tr;
+            var c = (Component)Activator.CreateInstance(type, true);
+            c.go = this;
+            comps.Add(c);
+            return c;
+        }
+        internal Component Get(Type type) => comps.FirstOrDefault(type.IsInstanceOfType);
+        // Components of type T on this object and (down or up) its relatives, in tree order.
+        internal T[] Find<T>(bool includeInactive, bool down, bool first = false)
+        {
+            var found = new List<T>();
+            void Walk(Transform t)
+            {
+                if (!includeInactive && !t.go.activeInHierarchy || first && found.Count > 0) return;
+                found.AddRange(t.go.comps.OfType<T>());
+                if (down) foreach (var k in t.kids.ToArray()) Walk(k);
+                else if (t.p is not null) Walk(t.p);
+            }
+            Walk(tr);
+            return found.ToArray();
+        }
+        public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
+        public Component GetComponent(Type type) => Get(type);
+        public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
+        public T GetComponentInChildren<T>() => Find<T>(false, true, true).FirstOrDefault();
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Find<T>(includeInactive, true);
+        public T[] GetComponentsInParent<T>(bool includeInactive = false) => Find<T>(includeInactive, false);
+        public void SendMessage(string methodName) => Runtime.SendMessage(this, methodName, null, false);
+        public void SendMessage(string methodName, object value) => Runtime.SendMessage(this, methodName, value, true);
+        // By name, or by path ("A/B/C": A anywhere, "/A/B": A a root); active objects only.
+        public static GameObject Find(string name)
+        {
+            var segs = name.TrimStart('/').Split('/');
+            foreach (var r in Runtime.roots.ToArray())
+                if (Runtime.FindPath(r, segs, name.StartsWith("/")) is Transform t) return t.go;
+            return null;
+        }
     }
 
     public class Component : Object
     {
-        public GameObject gameObject => throw null;
-        public Transform transform => throw null;
-        public T GetComponent<T>() => throw null;
-        public Component GetComponent(Type type) => throw null;
-        public T[] GetComponents<T>() => throw null;
-        public T GetComponentInChildren<T>() => throw null;
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => throw null;
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => throw null;
-        public void SendMessage(string methodName) => throw null;
-        public void SendMessage(string methodName, object value) => throw null;
+        internal GameObject go;
+        internal bool awoken;
+        public GameObject gameObject => go;
+        public Transform transform => go?.tr;
+        public T GetComponent<T>() => go.GetComponent<T>();
+        public Component GetComponent(Type type) => go.GetComponent(type);
+        public T[] GetComponents<T>() => go.GetComponents<T>();
+        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
+        public T[] GetComponentsInParent<T>(bool includeInactive = false) => go.GetComponentsInParent<T>(includeInactive);
+        public void SendMessage(string methodName) => go.SendMessage(methodName);
+        public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
         // What the Player's `screen` command prints for this component, or null.
         internal protected virtual string ScreenInfo() => null;
     }
 
     public class Behaviour : Component
     {
-        public bool enabled { get => throw null; set => throw null; }
-        public bool isActiveAndEnabled => throw null;
+        internal bool on = true, live, started;
+        public bool enabled
+        {
+            get => on;
+            set
+            {
+                if (on == value) return;
+                on = value;
+                if (value && go.activeInHierarchy) Runtime.Wake(this);
+                else if (!value) Runtime.Sleep(this, false);
+            }
+        }
+        public bool isActiveAndEnabled => on && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) => throw null;
-        public void StopCoroutine(Coroutine routine) => throw null;
-        public void StopCoroutine(IEnumerator routine) => throw null;
-        public void StopAllCoroutines() => throw null;
-        public void Invoke(string methodName, float time) => throw null;
-        public void CancelInvoke() => throw null;
-        public void CancelInvoke(string methodName) => throw null;
-        public bool IsInvoking(string methodName) => throw null;
-        public static void print(object message) => throw null;
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null) return null;
+            if (!go.activeInHierarchy)
+            {
+                Engine.Log($"Coroutine couldn't be started because the the game object '{name}' is inactive!");
+                return null;
+            }
+            var co = new Coroutine { owner = this };
+            co.stack.Push(routine);
+            Runtime.routines.Add(co);
+            Runtime.Step(co);
+            return co;
+        }
+        public void StopCoroutine(Coroutine routine) => Runtime.Stop(c => c == routine);
+        public void StopCoroutine(IEnumerator routine) => Runtime.Stop(c => c.owner == this && c.stack.Count > 0 && c.stack.Last() == routine);
+        public void StopAllCoroutines() => Runtime.Stop(c => c.owner == this);
+        public void Invoke(string methodName, float time) => Runtime.invokes.Add(new Runtime.Inv { mb = this, name = methodName, due = Time.time + time });
+        public void CancelInvoke() => Runtime.invokes.RemoveAll(i => i.mb == (object)this);
+        public void CancelInvoke(string methodName) => Runtime.invokes.RemoveAll(i => i.mb == (object)this && i.name == methodName);
+        public bool IsInvoking(string methodName) => Runtime.invokes.Exists(i => i.mb == (object)this && i.name == methodName);
+        public static void print(object message) => Engine.Log(message?.ToString() ?? "Null");
     }
 
     public class Transform : Component, IEnumerable
     {
-        public Transform parent { get => throw null; set => throw null; }
-        public int childCount => throw null;
-        public Transform GetChild(int index) => throw null;
-        public Transform Find(string path) => throw null;
-        public Transform FindChild(string path) => throw null;
-        public void SetParent(Transform parent) => throw null;
-        public void SetParent(Transform parent, bool worldPositionStays) => throw null;
-        public void SetAsLastSibling() => throw null;
-        public void SetAsFirstSibling() => throw null;
-        public int GetSiblingIndex() => throw null;
-        public Vector3 position { get => throw null; set => throw null; }
-        public Vector3 localPosition { get => throw null; set => throw null; }
-        public Vector3 localScale { get => throw null; set => throw null; }
-        public Vector3 eulerAngles { get => throw null; set => throw null; }
-        public Vector3 localEulerAngles { get => throw null; set => throw null; }
-        public Quaternion rotation { get => throw null; set => throw null; }
-        public Quaternion localRotation { get => throw null; set => throw null; }
-        public IEnumerator GetEnumerator() => throw null;
+        internal Transform p;
+        internal readonly List<Transform> kids = new List<Transform>();
+        internal Vector3 lp, ls = Vector3.one, le;
+        internal Quaternion lr = Quaternion.identity;
+        internal List<Transform> Siblings => p?.kids ?? Runtime.roots;
+        internal Transform Root => p is null ? this : p.Root;
+        internal void Attach(Transform np)
+        {
+            Siblings.Remove(this);
+            p = np;
+            if (np is not null) np.kids.Add(this);
+            else if (!go.prefab) Runtime.roots.Add(this);
+        }
+        public Transform parent { get => p; set => SetParent(value); }
+        public int childCount => kids.Count;
+        public Transform GetChild(int index) => kids[index];
+        public Transform Find(string path)
+        {
+            var t = this;
+            foreach (var s in path.Split('/'))
+                if ((t = t.kids.FirstOrDefault(k => k.go.name == s)) is null) return null;
+            return t;
+        }
+        public Transform FindChild(string path) => Find(path);
+        public void SetParent(Transform parent) => SetParent(parent, true);
+        public void SetParent(Transform parent, bool worldPositionStays)
+        {
+            if (ReferenceEquals(parent, p)) return;
+            Attach(parent);
+            Runtime.Sync(go);
+        }
+        public void SetAsLastSibling() { var l = Siblings; l.Remove(this); l.Add(this); }
+        public void SetAsFirstSibling() { var l = Siblings; l.Remove(this); l.Insert(0, this); }
+        public int GetSiblingIndex() => Siblings.IndexOf(this);
+        public Vector3 position { get => p is null ? lp : p.position + lp; set => lp = p is null ? value : value - p.position; }
+        public Vector3 localPosition { get => lp; set => lp = value; }
+        public Vector3 localScale { get => ls; set => ls = value; }
+        public Vector3 eulerAngles { get => le; set => le = value; }
+        public Vector3 localEulerAngles { get => le; set => le = value; }
+        public Quaternion rotation { get => lr; set => lr = value; }
+        public Quaternion localRotation { get => lr; set => lr = value; }
+        public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
     }
 
     public sealed class RectTransform : Transform
     {
-        public Vector2 anchoredPosition { get => throw null; set => throw null; }
-        public Vector2 sizeDelta { get => throw null; set => throw null; }
-        public Vector2 pivot { get => throw null; set => throw null; }
-        public Vector2 anchorMin { get => throw null; set => throw null; }
-        public Vector2 anchorMax { get => throw null; set => throw null; }
-        public Rect rect => throw null;
+        internal Vector2 sd, pv = new Vector2(0.5f, 0.5f), amin = new Vector2(0.5f, 0.5f), amax = new Vector2(0.5f, 0.5f);
+        public Vector2 anchoredPosition { get => lp; set => lp = new Vector3(value.x, value.y, lp.z); }
+        public Vector2 sizeDelta { get => sd; set => sd = value; }
+        public Vector2 pivot { get => pv; set => pv = value; }
+        public Vector2 anchorMin { get => amin; set => amin = value; }
+        public Vector2 anchorMax { get => amax; set => amax = value; }
+        public Rect rect => new Rect(-sd.x * pv.x, -sd.y * pv.y, sd.x, sd.y);
     }
 
     public class YieldInstruction { }
-    public sealed class Coroutine : YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction { public WaitForSeconds(float seconds) => throw null; }
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal object wait;
+        internal float until;
+        internal int frame;
+        internal bool done, eof;
+    }
+    public sealed class WaitForSeconds : YieldInstruction { internal readonly float s; public WaitForSeconds(float seconds) => s = seconds; }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current => null;
+        public bool MoveNext() => keepWaiting;
+        public virtual void Reset() { }
+    }
 
     public static class Time
     {
-        public static float deltaTime => throw null;
-        public static float time => throw null;
-        public static float realtimeSinceStartup => throw null;
-        public static int frameCount => throw null;
+        private static readonly System.Diagnostics.Stopwatch sClock = System.Diagnostics.Stopwatch.StartNew();
+        public static float deltaTime { get; internal set; }
+        public static float time { get; internal set; }
+        public static float realtimeSinceStartup => (float)sClock.Elapsed.TotalSeconds;
+        public static int frameCount { get; internal set; }
     }
 
     public static class Application
     {
-        public static string persistentDataPath => throw null;
+        public static string persistentDataPath => Engine.PersistentDataPath;
         public static bool isPlaying => true;
         public static RuntimePlatform platform => RuntimePlatform.Android;
     }
@@ -143,19 +280,82 @@ namespace UnityEngine
     /// </summary>
     public static class Engine
     {
+        private static string sPersistent;
+        private static readonly List<string> sLines = new List<string>();
         // Folder holding Scenes/ and Resources/ (the scene/prefab lists, data files).
-        public static string DataPath { get => throw null; set => throw null; }
+        public static string DataPath { get; set; } = AppContext.BaseDirectory;
+        // Application.persistentDataPath (made on first use): env UNITY_PERSISTENT_DATA_PATH, else GameClientData in local app data.
+        public static string PersistentDataPath
+        {
+            get
+            {
+                sPersistent ??= Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") ?? System.IO.Path.Combine(
+                    Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GameClientData");
+                System.IO.Directory.CreateDirectory(sPersistent);
+                return sPersistent;
+            }
+            set => sPersistent = value;
+        }
         // Where log lines go (default: Console.Out); every line is also kept in LogLines.
-        public static System.IO.TextWriter Output { get => throw null; set => throw null; }
-        public static List<string> LogLines => throw null;
-        public static void Log(string line) => throw null;
+        public static System.IO.TextWriter Output { get; set; } = Console.Out;
+        public static List<string> LogLines => sLines;
+        public static void Log(string line)
+        {
+            lock (sLines)
+            {
+                sLines.Add(line);
+                Output?.WriteLine(line);
+            }
+        }
         // Runs one frame of dt seconds: pending scene load, Start, Update, coroutines, invokes, end-of-frame, destroys.
-        public static void Frame(float dt) => throw null;
+        public static void Frame(float dt)
+        {
+            Time.deltaTime = dt;
+            Time.time += dt;
+            Time.frameCount++;
+            SceneManagement.SceneManager.RunPending();
+            var live = Runtime.live.ToArray();
+            foreach (var b in live)
+                if (b.live && !b.started)
+                {
+                    b.started = true;
+                    if (Runtime.Send(b, "Start") is IEnumerator e && b is MonoBehaviour mb) mb.StartCoroutine(e);
+                }
+            foreach (var b in live) if (b.live && b.started) Runtime.Send(b, "Update");
+            foreach (var b in live) if (b.live && b.started) Runtime.Send(b, "LateUpdate");
+            Runtime.RunRoutines(false);
+            Runtime.RunInvokes();
+            Runtime.RunRoutines(true);
+            Runtime.RunDestroys();
+        }
         // A pointer click: every IPointerClickHandler on the object gets it.
-        public static void Click(GameObject target) => throw null;
+        public static void Click(GameObject target)
+        {
+            if (!target || !target.activeInHierarchy) { Log($"click: {target?.name} is not active"); return; }
+            foreach (var c in target.comps.ToArray())
+                if (c is EventSystems.IPointerClickHandler h && (c is not Behaviour b || b.on) && !c.destroyed)
+                    Runtime.Guard(() => h.OnPointerClick(new EventSystems.PointerEventData { pointerPress = target }));
+        }
         // The loaded scene's name, then its active objects with what they show (texts, inputs, sprites, toggles).
-        public static string DescribeScreen() => throw null;
+        public static string DescribeScreen()
+        {
+            var sb = new StringBuilder("scene: " + SceneManagement.SceneManager.GetActiveScene().name);
+            void Walk(Transform t, string path)
+            {
+                if (!t.go.activeInHierarchy) return;
+                var info = string.Join("  ", t.go.comps.Where(c => c is not Behaviour b || b.on).Select(c => c.ScreenInfo()).Where(s => s != null));
+                if (info.Length > 0) sb.Append('\n').Append(path).Append("  ").Append(info);
+                foreach (var k in t.kids.ToArray()) Walk(k, path + "/" + k.go.name);
+            }
+            foreach (var r in Runtime.roots.ToArray()) Walk(r, r.go.name);
+            return sb.ToString();
+        }
         // Makes a root object from the scene/prefab lists' node type names: used to create Boot as the first scene would.
-        public static GameObject CreateRoot(string name, params Type[] components) => throw null;
+        public static GameObject CreateRoot(string name, params Type[] components)
+        {
+            var go = SceneLists.Root(name, components);
+            Runtime.Sync(go);
+            return go;
+        }
     }
 }
