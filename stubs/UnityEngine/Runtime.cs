@@ -16,7 +16,7 @@ namespace UnityEngine
         internal static readonly List<Inv> invokes = new List<Inv>();
         internal static readonly List<(Object obj, float due)> destroys = new List<(Object, float)>();
         private static readonly Dictionary<(Type, string, int), MethodInfo> sMethods = new Dictionary<(Type, string, int), MethodInfo>();
-        private const BindingFlags Own = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        internal const BindingFlags Own = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         // The named method with argc parameters, any access, most derived class first.
         internal static MethodInfo FindMethod(Type type, string name, int argc)

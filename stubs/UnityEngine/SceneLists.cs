@@ -31,7 +31,6 @@ namespace UnityEngine
             public Type Type;
             public Action<object, object> Set;
         }
-        private const BindingFlags Own = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         private static readonly JsonDocumentOptions sOptions = new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip };
         private static readonly Dictionary<string, GameObject> sPrefabs = new Dictionary<string, GameObject>();
         private static readonly Dictionary<string, Type> sTypes = new Dictionary<string, Type>();
@@ -178,7 +177,7 @@ namespace UnityEngine
         {
             foreach (var c in go.comps.ToArray())
                 for (var t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
-                    foreach (var f in t.GetFields(Own))
+                    foreach (var f in t.GetFields(Runtime.Own))
                     {
                         var ft = f.FieldType;
                         if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !f.IsPublic && !f.IsDefined(typeof(SerializeField))
@@ -203,8 +202,8 @@ namespace UnityEngine
         {
             for (; t != null; t = t.BaseType)
             {
-                if (t.GetField(name, Own) is FieldInfo f) return new Slot { Type = f.FieldType, Set = f.SetValue };
-                if (t.GetProperty(name, Own) is PropertyInfo p && p.CanWrite) return new Slot { Type = p.PropertyType, Set = (o, v) => p.SetValue(o, v) };
+                if (t.GetField(name, Runtime.Own) is FieldInfo f) return new Slot { Type = f.FieldType, Set = f.SetValue };
+                if (t.GetProperty(name, Runtime.Own) is PropertyInfo p && p.CanWrite) return new Slot { Type = p.PropertyType, Set = (o, v) => p.SetValue(o, v) };
             }
             return null;
         }
