@@ -43,6 +43,12 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) => identity;
     }
 
+    public struct Color
+    {
+        public float r, g, b, a;
+        public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+    }
+
     public struct Rect
     {
         public float x, y, width, height;
