@@ -77,7 +77,7 @@ public class ActorManager : LMMonoSingleton<ActorManager> {
         loginReq.body.password = string.Empty;
         loginReq.body.openid = strUserID;
         loginReq.body.accesstoken = strAccessToken;
-        loginReq.body.channel = (int)ClientProto.enPlatform.enPlatform_Facebook;
+        loginReq.body.channel = (int)ClientProto.enLoginChanel.enLoginChanel_Facebook;
         string jsonLogin = JsonUtility.ToJson(loginReq);
         NetworkManager.Send(jsonLogin);
     }

@@ -58,7 +58,7 @@ public class Boot : LMMonoSingleton<Boot> {
                 new_data.bOffLine = false;
                 new_data.bOpenComfirm = true;
             }
-            GlobalEventNotify.GetInstance().SetEvent(GlobalEventNotify.EVENT.NETWORK, new_data);
+            GlobalEventNotify.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_OFFLINE, new_data);
 
             Debug.Log("Connected Success");
         }
@@ -81,7 +81,7 @@ public class Boot : LMMonoSingleton<Boot> {
             new_data.bOpenComfirm = true;
         }
 
-        GlobalEventNotify.GetInstance().SetEvent(GlobalEventNotify.EVENT.NETWORK, new_data);
+        GlobalEventNotify.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_OFFLINE, new_data);
 
     }
 

@@ -21,7 +21,7 @@ public class LpmjGameRecordRoot : MonoBehaviour {
 
     void OnExitClick()
     {
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventId.EID_BACK_ROOM, new EventArgs_BackLobby());
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_BACK_LOBBY, new EventArgs_BackLobby());
     }
 
     #region panel update

@@ -117,7 +117,7 @@ public class LpmjPlayer : MonoBehaviour {
     }
 
     void OnEnable() {
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)enGlobalEventID.GEID_CHAT_MSG_EVENT, new EventNotify(HandleChatMsgEvent));
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_CHAT_MSG, new EventNotify(HandleChatMsgEvent));
     }
 
     void OnDisable() {
@@ -125,7 +125,7 @@ public class LpmjPlayer : MonoBehaviour {
             // The handler is matched when unsubscribing by a new delegate made from the same
             // method. The instance is checked first so that no singleton is created during
             // teardown.
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().UnSubscribeEvent((int)enGlobalEventID.GEID_CHAT_MSG_EVENT, new EventNotify(HandleChatMsgEvent));
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_CHAT_MSG, new EventNotify(HandleChatMsgEvent));
         }
     }
 

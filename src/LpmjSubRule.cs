@@ -74,7 +74,7 @@ public class LpmjSubRule : TableSubRule
 		{
 			var tempGameMessage = new EventArgs_GameMessage();
 			tempGameMessage.message = mCachedMessageList[i];
-			GlobalEventNotify.GetInstance().SetEvent(GlobalEvent_GameMessage, tempGameMessage);
+			GlobalEventNotify.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, tempGameMessage);
 		}
 		// Cleared only after every cached message is sent; the flag is set last so nothing
 		// arriving during dispatch is queued behind it.
@@ -93,6 +93,6 @@ public class LpmjSubRule : TableSubRule
 
 		var freshEvent = new EventArgs_GameMessage();
 		freshEvent.message = message;
-		GlobalEventNotify.GetInstance().SetEvent(GlobalEvent_GameMessage, freshEvent);
+		GlobalEventNotify.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, freshEvent);
 	}
 }

@@ -341,7 +341,7 @@ public class Poker13CardPlayer : MonoBehaviour
         {
             EventArgs_GameReady args = new EventArgs_GameReady();
             args.mUserid = roomMember.id;
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)enEventType.HandlePlayerReady, args);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAME_READY, args);
         }
     }
 

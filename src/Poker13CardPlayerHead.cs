@@ -67,7 +67,7 @@ public class Poker13CardPlayerHead : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)enEventType.UIGROUP_CHATMSGEVENT, this.HandleChatMsgEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_CHAT_MSG, this.HandleChatMsgEvent);
 
         this.GetComponent<Button>().onClick.AddListener(HandlePlayerHeadClickEvent);
     }
@@ -78,7 +78,7 @@ public class Poker13CardPlayerHead : MonoBehaviour
         // is unloading.
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnSubscribeEvent((int)enEventType.UIGROUP_CHATMSGEVENT, this.HandleChatMsgEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_CHAT_MSG, this.HandleChatMsgEvent);
         }
         this.GetComponent<Button>().onClick.RemoveListener(HandlePlayerHeadClickEvent);
     }

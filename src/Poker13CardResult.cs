@@ -109,7 +109,7 @@ public class Poker13CardResult : MonoBehaviour
 					eventArg = new EventArgs_GameMessage();
 					eventArg.mEventID = GlobalEventDef.EVENT_GLOBAL_GAME_OVER;
 					eventArg.mGameOver = gameOver.body;
-					LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.XY_GAME_MESSAGE, eventArg);
+					LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, eventArg);
 
 					return;
 				}

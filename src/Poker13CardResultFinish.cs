@@ -100,7 +100,7 @@ public class Poker13CardResultFinish : MonoBehaviour
 	{
         LMMonoSingleton<SoundManager>.GetInstance().PlaySound("13dao_BUTTON");
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.XY_BACK_LOBBY, new EventArgs_BackLobby());
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_BACK_LOBBY, new EventArgs_BackLobby());
 	}
 
 	void HandleShareEvent()

@@ -240,7 +240,7 @@ public class Poker13CardSubRule : TableSubRule {
                 EventArgs_GameMessage gameMsg = new EventArgs_GameMessage();
                 gameMsg.mEventID = GlobalEventDef.EVENT_GLOBAL_SENDCARD;
                 gameMsg.mSendCard = sendCard;
-                LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)EventType.DispatchMsg, gameMsg);
+                LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, gameMsg);
             }
             else
             {
@@ -264,12 +264,12 @@ public class Poker13CardSubRule : TableSubRule {
                 EventArgs_GameMessage gameMsg = new EventArgs_GameMessage();
                 gameMsg.mEventID = GlobalEventDef.EVENT_GLOBAL_SHOWCARD;
                 gameMsg.mShowCard = showCard;
-                LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)EventType.DispatchMsg, gameMsg);
+                LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, gameMsg);
             }   else {
                 EventArgs_GameMessage gameMsg = new EventArgs_GameMessage();
                 gameMsg.mEventID = GlobalEventDef.EVENT_GLOBAL_SHOWCARD_REEOR;
                 gameMsg.mDaoshuiChairID = showCard.body.iCharId;
-                LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)EventType.DispatchMsg, gameMsg);
+                LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, gameMsg);
             }
         } else {
            Debug.LogError("Show Card JsonMessage New Failed !!!");
@@ -286,7 +286,7 @@ public class Poker13CardSubRule : TableSubRule {
             EventArgs_GameMessage gameMsg = new EventArgs_GameMessage();
             gameMsg.mEventID = GlobalEventDef.EVENT_GLOBAL_COMPARE;
             gameMsg.mComareCard = comPare;
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)EventType.DispatchMsg, gameMsg);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, gameMsg);
         } else {
             Debug.LogError("Compare Card JsonMessage New Failed !!!");
         }
@@ -299,7 +299,7 @@ public class Poker13CardSubRule : TableSubRule {
             EventArgs_GameMessage gameMsg = new EventArgs_GameMessage();
             gameMsg.mEventID = GlobalEventDef.EVENT_GLOBAL_ONE_KEY_BAIPAI;
             gameMsg.mOneKeyBaiPai = change;
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)EventType.DispatchMsg, gameMsg);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, gameMsg);
         } else {
             Debug.LogError("Compare Card JsonMessage New Failed !!!");
         }
@@ -312,7 +312,7 @@ public class Poker13CardSubRule : TableSubRule {
             EventArgs_GameMessage gameMsg = new EventArgs_GameMessage();
             gameMsg.mEventID = GlobalEventDef.EVENT_GLOBAL_CHECK_BAIPAI;
             gameMsg.mCheckBaiPai = result;
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)EventType.DispatchMsg, gameMsg);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, gameMsg);
         }
         else
         {
@@ -328,7 +328,7 @@ public class Poker13CardSubRule : TableSubRule {
             EventArgs_GameMessage gameMsg = new EventArgs_GameMessage();
             gameMsg.mEventID = GlobalEventDef.EVENT_GLOBAL_MATCH_CARDS;
             gameMsg.mMatchCard = matchCard;
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)EventType.DispatchMsg, gameMsg);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, gameMsg);
         } else {
             Debug.LogError("Match Card JsonMessage New Failed !!!");
         }
@@ -351,7 +351,7 @@ public class Poker13CardSubRule : TableSubRule {
             EventArgs_GameMessage gameMsg = new EventArgs_GameMessage();
             gameMsg.mEventID = GlobalEventDef.EVENT_GLOBAL_SCENE_INFO;
             gameMsg.mSceneInfo = sceneInfo;
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)EventType.DispatchMsg, gameMsg);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, gameMsg);
         }
         else {
             Debug.LogError("Scene Info JsonMessage New Failed !!!");
@@ -364,7 +364,7 @@ public class Poker13CardSubRule : TableSubRule {
             EventArgs_GameMessage gameMsg = new EventArgs_GameMessage();
             gameMsg.mEventID = GlobalEventDef.EVENT_GLOBAL_QUERY_NOTICE;
             gameMsg.mQueryNotice = queryNotice;
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)EventType.DispatchMsg, gameMsg);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, gameMsg);
         }
         else {
             Debug.LogError("Scene Info JsonMessage New Failed !!!");

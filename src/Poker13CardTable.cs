@@ -68,7 +68,7 @@ public class Poker13CardTable : BaseTable
     void OnEnable()
     {
         LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_GAME_READY, HandleGameReadyEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_UPDATE_ROOM, HandleUpdateRoomDetailsEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_UPDATE_ROOMDETAILS, HandleUpdateRoomDetailsEvent);
     }
 
     void OnDisable()
@@ -78,7 +78,7 @@ public class Poker13CardTable : BaseTable
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
             LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_GAME_READY, HandleGameReadyEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_UPDATE_ROOM, HandleUpdateRoomDetailsEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_UPDATE_ROOMDETAILS, HandleUpdateRoomDetailsEvent);
         }
     }
 
@@ -804,7 +804,7 @@ public class Poker13CardTable : BaseTable
             // chair is not in the member list, keep their previous score.
             EventArgs_UpdateSceneInfo eventArgs = new EventArgs_UpdateSceneInfo();
             eventArgs.mSceneInfo = sceneInfo;
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_UPDATE_SCENEINFO, eventArgs);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_UPDATE_SCENE_INFO, eventArgs);
 
             MemberPrivate[] memberList = sceneInfo.body.memeberList;
             for (int i = 0; i < mPlayerList.Count; i++)

@@ -17,7 +17,7 @@ public class Table
     public Table()
     {
         mTableSubRuleList.Clear();
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)EventType.ChangeState, OnEventPreChangeState);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_PRECHANGE_STATE, OnEventPreChangeState);
 
         // Guard keeps a second Table from adding the same keys again, which Dictionary.Add would
         // reject with an exception.
@@ -71,7 +71,7 @@ public class Table
             mTableSubRuleList[i].Release();
         }
         mTableSubRuleList.Clear();
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().UnSubscribeEvent((int)EventType.ChangeState, OnEventPreChangeState);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_PRECHANGE_STATE, OnEventPreChangeState);
     }
 
     /// <summary>

@@ -95,7 +95,7 @@ public class TableManager : LMMonoSingleton<TableManager> {
             if (msg.body.result) {
                 EventArgs_GameReady readyMsg = new EventArgs_GameReady();
                 readyMsg.mUserid = msg.body.userid;
-                LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)EventType.ReadyMsg, readyMsg);
+                LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAME_READY, readyMsg);
             }   else {
                 Debug.LogError("Ready ErrorMsg : " + msg.body.error);
             }
@@ -111,7 +111,7 @@ public class TableManager : LMMonoSingleton<TableManager> {
             EventArgs_LevelRoomMsg levelRoomMsg = new EventArgs_LevelRoomMsg();
             levelRoomMsg.mEventID = GlobalEventDef.EVENT_GLOBAL_LEAVE_ROOM;
             levelRoomMsg.mLevelRoom = msg;
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)EventType.LevelRoom, levelRoomMsg);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_LEAVE_ROOM_MSG, levelRoomMsg);
         } else {
             Debug.LogError("LeaveRoom JsonMessage New Failed !!!");
         }
@@ -149,7 +149,7 @@ public class TableManager : LMMonoSingleton<TableManager> {
             EventArgs_LevelRoomMsg levelRoomMsg = new EventArgs_LevelRoomMsg();
             levelRoomMsg.mEventID = GlobalEventDef.EVENT_GLOBAL_ROOM_DISMISS;
             levelRoomMsg.mRoomDismiss = msg;
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)EventType.LevelRoom, levelRoomMsg);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_LEAVE_ROOM_MSG, levelRoomMsg);
         }
         else
         {
@@ -165,7 +165,7 @@ public class TableManager : LMMonoSingleton<TableManager> {
             EventArgs_LevelRoomMsg levelRoomMsg = new EventArgs_LevelRoomMsg();
             levelRoomMsg.mEventID = GlobalEventDef.EVENT_GLOBAL_DISMISS_ROOM_AGREE;
             levelRoomMsg.mRoomDismissAgree = msg;
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)EventType.LevelRoom, levelRoomMsg);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_LEAVE_ROOM_MSG, levelRoomMsg);
         }
         else
         {

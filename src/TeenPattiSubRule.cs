@@ -1,7 +1,5 @@
-using ClientCommon;
 using ClientProto;
 using UnityEngine;
-using FenbeNex;
 
 // Teen Patti
 public class TeenPattiSubRule : TableSubRule

@@ -73,9 +73,9 @@ public class UILobby : MonoBehaviour {
 
 	void OnEnable(){
 		//订阅事件
-		GlobalEventNotify.GetInstance().SubscribeEvent ((int)EEventNotify.EN_NOTIFY_CURROOM, HandleNotifyCurRoomEvent);
+		GlobalEventNotify.GetInstance().SubscribeEvent ((int)GlobalEventDef.EVENT_GLOBAL_NOTIFY_CURROOM, HandleNotifyCurRoomEvent);
 
-		GlobalEventNotify.GetInstance().SubscribeEvent ((int)EEventNotify.EN_OFFLINE, HandleOfflineEvent);
+		GlobalEventNotify.GetInstance().SubscribeEvent ((int)GlobalEventDef.EVENT_GLOBAL_OFFLINE, HandleOfflineEvent);
 
 		mResumeButton.onClick.AddListener (HandleResumeEvent);
 		mJoinButton.onClick.AddListener (HandleJoinRoomEvent);
@@ -95,9 +95,9 @@ public class UILobby : MonoBehaviour {
 	void OnDisable(){
 		//退订事件
 		if(GlobalEventNotify.GetInstanceWithoutCreate() != null){
-			GlobalEventNotify.GetInstanceWithoutCreate().UnSubscribeEvent ((int)EEventNotify.EN_NOTIFY_CURROOM, HandleNotifyCurRoomEvent);
+			GlobalEventNotify.GetInstanceWithoutCreate().UnSubscribeEvent ((int)GlobalEventDef.EVENT_GLOBAL_NOTIFY_CURROOM, HandleNotifyCurRoomEvent);
 
-			GlobalEventNotify.GetInstanceWithoutCreate().UnSubscribeEvent ((int)EEventNotify.EN_OFFLINE, HandleOfflineEvent);
+			GlobalEventNotify.GetInstanceWithoutCreate().UnSubscribeEvent ((int)GlobalEventDef.EVENT_GLOBAL_OFFLINE, HandleOfflineEvent);
 		}
 
 		mResumeButton.onClick.RemoveListener (HandleResumeEvent);

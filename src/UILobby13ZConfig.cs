@@ -100,9 +100,9 @@ public class UILobby13ZConfig : UILobbyCreateRoomConfig
     {
         // Subscribed only while enabled, so a horse pick or config reply that arrives while the
         // panel is hidden is missed.
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)ClientEvent.EClientEvent_FireClick,
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_SELECT_MA_CARD,
             HandleFireClickEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)ClientEvent.EClientEvent_QueryGameConfig,
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_QUERY_GAMECONFIG,
             HandleQueryGameConfigEvent);
         mCreateButton.onClick.AddListener(HandleCreateRoomEvent);
         mMaCardButton.onClick.AddListener(HandleMaCardEvent);
@@ -126,9 +126,9 @@ public class UILobby13ZConfig : UILobbyCreateRoomConfig
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
             LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnSubscribeEvent(
-                (int)ClientEvent.EClientEvent_FireClick, HandleFireClickEvent);
+                (int)GlobalEventDef.EVENT_GLOBAL_SELECT_MA_CARD, HandleFireClickEvent);
             LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnSubscribeEvent(
-                (int)ClientEvent.EClientEvent_QueryGameConfig, HandleQueryGameConfigEvent);
+                (int)GlobalEventDef.EVENT_GLOBAL_QUERY_GAMECONFIG, HandleQueryGameConfigEvent);
         }
         mCreateButton.onClick.RemoveListener(HandleCreateRoomEvent);
         mMaCardButton.onClick.RemoveListener(HandleMaCardEvent);

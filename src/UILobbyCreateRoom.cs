@@ -32,7 +32,7 @@ public class UILobbyCreateRoom : MonoBehaviour
 
     void OnEnable()
     {
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)ClientEvent.EClientEvent_RuleItemSelect, HandleRuleItemSelectEvent );
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_RULEITEM_SELECT, HandleRuleItemSelectEvent );
         mCloseButton.onClick.AddListener(HandleCloseEvent);
     }
 
@@ -40,7 +40,7 @@ public class UILobbyCreateRoom : MonoBehaviour
     {
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnSubscribeEvent((int)ClientEvent.EClientEvent_RuleItemSelect, HandleRuleItemSelectEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_RULEITEM_SELECT, HandleRuleItemSelectEvent);
         }
         mCloseButton.onClick.RemoveListener(HandleCloseEvent);
     }

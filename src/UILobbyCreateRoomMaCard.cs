@@ -78,7 +78,7 @@ public class UILobbyCreateRoomMaCard : MonoBehaviour
         args.mPokerCard = pokerCard;
         // This panel does not hide itself; the create-room panel hides it when it handles the
         // event.
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)ClientEvent.EClientEvent_FireClick, args);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_SELECT_MA_CARD, args);
     }
 
     void OnVal0ChangedRed(bool check)

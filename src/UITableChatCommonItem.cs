@@ -48,6 +48,6 @@ public class UITableChatCommonItem : MonoBehaviour
 
         // Sends the phrase id as text, not the phrase itself, then raises the table chat event.
         LMMonoSingleton<ChatManager>.GetInstance().SendChatReq(ClientProto.enChatType.enChatType_Text, mChatCommonItem.mID.ToString());
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.XY_TABLE_CHAT, null);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_CLOSE_CHAT, null);
     }
 }

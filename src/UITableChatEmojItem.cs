@@ -51,6 +51,6 @@ public class UITableChatEmojItem : MonoBehaviour
 
         // Sends the emoji id as an image chat, then raises the table chat event.
         LMMonoSingleton<ChatManager>.GetInstance().SendChatReq(ClientProto.enChatType.enChatType_Image, mChatEmojItem.mID.ToString());
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.XY_TABLE_CHAT, null);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_CLOSE_CHAT, null);
     }
 }

@@ -61,4 +61,37 @@ namespace ClientProto
         enChatType_Voice = 4
     }
 
+
+    /// <summary>
+    /// Command ids of the frames; enGSSubID (game frames, routed by subcmd) shares CMD_GAME_MESSAGE's value.
+    /// </summary>
+    public enum command
+    {
+        CMD_LOGIN = 1,
+        CMD_REGISTER = 2,
+        CMD_GAMELIST = 3,
+        CMD_SERVERLIST = 4,
+        CMD_NOTIFY_CURROOM = 5,
+        CMD_ASSET_CHG = 6,
+        CMD_QUERY_GAMERECORD = 7,
+        CMD_REFRESH_ASSET = 8,
+        CMD_JOIN_ROOM = 9,
+        CMD_CREATE_ROOM = 10,
+        CMD_GAME_MESSAGE = 11,
+        enGSSubID = CMD_GAME_MESSAGE,
+        CMD_QUERY_GAMECONFIG = 12,
+        CMD_GAME_REAY = 13,
+        CMD_LEAVE_ROOM = 14,
+        CMD_PLAYER_OFFLINE = 15,
+        CMD_ROOM_DISMISS = 16,
+        CMD_DISMISS_ROOM_AGREE = 17,
+        CMD_CHAT = 18,
+        CMD_QUERY_SHOP = 19,
+        CMD_GENERATE_ORDER = 20,
+        CMD_GAME_START = 21,
+        CMD_PHONE_AUTH = 22,
+        CMD_PHONE_REQ_AUTHCODE = 23,
+        CMD_AGENT_CODE = 24,
+        CMD_AGENT_QUERY = 25,
+    }
 }

@@ -39,4 +39,20 @@ namespace ClientProto
 		{
 		}
 	}
+
+	[Serializable]
+	public class CS_CMD_CREATE_ROOM_body
+	{
+		public string gameid;
+
+		public int mode;
+
+		public int gamecount;
+
+		public int playercount;
+
+		public int payWay;
+
+		public string privaterule;
+	}
 }

@@ -54,4 +54,40 @@ namespace ClientProto
 		{
 		}
 	}
+
+	[Serializable]
+	public class RoomMember
+	{
+		public string id;
+
+		public string name;
+
+		public string ip;
+
+		public string icon;
+
+		public int chair;
+
+		public int sex;
+
+		public bool bReady;
+	}
+
+	[Serializable]
+	public class RoomDetail
+	{
+		public RoomMember[] memberlist;
+
+		public string ownerid;
+
+		public string gameid;
+
+		public string roomid;
+
+		public string privaterule;
+
+		public int playercount;
+
+		public int gamecount;
+	}
 }

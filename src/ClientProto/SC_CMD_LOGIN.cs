@@ -57,4 +57,18 @@ namespace ClientProto
 		{
 		}
 	}
+
+	[Serializable]
+	public class AccountBaseInfo
+	{
+		public string name;
+
+		public string id;
+
+		public string icon;
+
+		public int card;
+
+		public int vipTime;
+	}
 }

@@ -49,4 +49,16 @@ namespace ClientProto
 		{
 		}
 	}
+
+	[Serializable]
+	public class SC_CMD_QUERY_GAMECONFIG_body
+	{
+		public string gameid;
+
+		public bool result;
+
+		public GameConfigInfo[] configList;
+
+		public string errmsg;
+	}
 }

@@ -35,4 +35,20 @@ namespace ClientProto
 		{
 		}
 	}
+
+	[Serializable]
+	public class ShopConfigItem
+	{
+		public int itemID;
+
+		public int price;
+
+		public int discountprice;
+
+		public string itemSubject;
+
+		public string itemText;
+
+		public string addtionText;
+	}
 }

@@ -16,4 +16,12 @@ namespace ClientProto
 		{
 		}
 	}
+
+	[Serializable]
+	public class SC_CMD_REFRESH_ASSET_body
+	{
+		public int roomcard;
+
+		public int viptime;
+	}
 }

@@ -25,4 +25,20 @@ namespace LpmjProto
         enActionMask_Gang = 0x04,      /**<杠  4*/
         enActionMask_Hu = 0x08,      /**<胡  8*/
     }
+
+    /// <summary>
+    /// Sub ids of the mahjong game's frames (subcmd of CMD_GAME_MESSAGE); a request and its answer share one.
+    /// </summary>
+    public enum command
+    {
+        eCardOut = 2,
+        eGetCard = 3,
+        eGetBuHua = 4,
+        eHu = 5,
+        eReady = 6,
+        eOperateCardResult = 7,
+        eStatusBegin = 8,
+        eOutCardResult = 9,
+        eWanGang = 10,
+    }
 }

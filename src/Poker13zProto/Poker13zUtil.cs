@@ -20,6 +20,22 @@ namespace Poker13zProto
     }
 
     /// <summary>
+    /// Sub ids of the 13-card game's frames (subcmd of CMD_GAME_MESSAGE).
+    /// </summary>
+    public enum command
+    {
+        CMD_SENDARD = 1,
+        CMD_SHOWARD = 2,
+        CMD_UPDATE_SCORE = 3,
+        CMD_ONE_KEY_BAIPAI = 4,
+        CMD_CHECK_BAIPAI = 5,
+        CMD_ONE_CHANGE = 6,
+        CMD_GAME_OVER = 7,
+        CMD_GAME_SCENE_INFO = 8,
+        CMD_QUERY_NOTICE = 9,
+    }
+
+    /// <summary>
     /// Values start at 1, so a zero default is not a valid show type.
     /// </summary>
     public enum enShowType

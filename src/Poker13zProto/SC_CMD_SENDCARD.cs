@@ -49,4 +49,18 @@ namespace Poker13zProto
 		{
 		}
 	}
+
+	[Serializable]
+	public class SC_CMD_SENDCARD_body
+	{
+		public bool result;
+
+		public int chairId;
+
+		public string id;
+
+		public int[] cardData;
+
+		public FilterCardMsg[] filterCardList;
+	}
 }

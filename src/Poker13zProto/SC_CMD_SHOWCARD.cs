@@ -245,4 +245,30 @@ namespace Poker13zProto
 		{
 		}
 	}
+
+	[Serializable]
+	public class PlayerCompareRes
+	{
+		public int chairId;
+
+		public DaoRes[] resList;
+
+		public int iTotalScore;
+
+		public int[] daqiangList;
+
+		public bool hongbolang;
+
+		public bool bIsMinPai;
+	}
+
+	[Serializable]
+	public class SC_CMD_CHECK_BAIPAI_body
+	{
+		public bool bIsDaoShui;
+
+		public int curDao;
+
+		public FilterCardMsg[] filterCardList;
+	}
 }

@@ -1,2 +1,37 @@
-// Stand-in for the Unity player: starts the program (placeholder until the start is written).
-public static class Program { public static int Main(string[] args) => 0; }
+// Stand-in for the Unity player's start: `Player [--prefs DIR]`; one command a line on standard input.
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        for (int i = 0; i + 1 < args.Length; ++i)
+        {
+            if (args[i] == "--prefs") UnityEngine.Engine.PersistentDataPath = args[i + 1];
+        }
+        ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
+        Thread reader = new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) lines.Enqueue(line);
+            lines.Enqueue("quit");
+        });
+        reader.IsBackground = true;
+        reader.Start();
+
+        PlayerHost host = new PlayerHost(false);
+        host.Start();
+        while (!host.Quit)
+        {
+            host.Run(PlayerHost.FrameTime);
+            while (!host.Quit && lines.TryDequeue(out string command))
+            {
+                string output = host.Execute(command);
+                if (output.Length > 0) Console.WriteLine(output);
+            }
+        }
+        return 0;
+    }
+}

@@ -1,5 +1,5 @@
 // Stand-in for Unity's scene and prefab assets: objects made from the scene/prefab lists under Engine.DataPath.
-// Scenes/<Name>.json: an array of root nodes. Resources/<path>.json: one node, a prefab (root named after the path's end).
+// Scenes/<Name>.json and Scenes/<Name>/*.json: arrays of root nodes (one scene). Resources/<path>.json: one node, a prefab (root named after the path's end).
 // Node, all keys optional: {"name": "X", "active": true, "components": ["UILogo", "UnityEngine.UI.Image"],
 //   "fields": {"field": value, "Type.field": value}, "children": [node, ...]}; a field goes to the first component having it.
 // Values: a node (a child named after the field); an array, or {"repeat": N, ...node}, for an array/List<> (node elements
@@ -40,9 +40,13 @@ namespace UnityEngine
         {
             var ctx = new Ctx();
             var file = Path.Combine(Engine.DataPath, "Scenes", name + ".json");
-            if (!File.Exists(file)) { Engine.Log($"scene {name} is not in the scene lists: loaded empty"); return ctx.roots; }
-            using (var doc = JsonDocument.Parse(File.ReadAllText(file), sOptions))
-                foreach (var n in doc.RootElement.EnumerateArray()) ctx.roots.Add(Make(n, "GameObject", null, null, ctx, 0));
+            var folder = Path.Combine(Engine.DataPath, "Scenes", name);
+            var files = (File.Exists(file) ? new[] { file } : new string[0])
+                .Concat(Directory.Exists(folder) ? Directory.GetFiles(folder, "*.json").OrderBy(f => f, StringComparer.Ordinal) : new string[0]).ToList();
+            if (files.Count == 0) { Engine.Log($"scene {name} is not in the scene lists: loaded empty"); return ctx.roots; }
+            foreach (var f in files)
+                using (var doc = JsonDocument.Parse(File.ReadAllText(f), sOptions))
+                    foreach (var n in doc.RootElement.EnumerateArray()) ctx.roots.Add(Make(n, "GameObject", null, null, ctx, 0));
             Resolve(ctx);
             return ctx.roots;
         }
@@ -223,6 +227,10 @@ namespace UnityEngine
         {
             var engine = typeof(Component).Assembly;
             var list = new List<Type>();
+            var context = AssemblyLoadContext.GetLoadContext(engine);
+            foreach (var a in context.Assemblies.Concat(AppDomain.CurrentDomain.GetAssemblies()).Distinct().ToList())
+                foreach (var r in a.GetReferencedAssemblies().Where(r => !r.Name.StartsWith("System") && !r.Name.StartsWith("Microsoft")))
+                    try { context.LoadFromAssemblyName(r); } catch (Exception) { }
             foreach (var a in AssemblyLoadContext.GetLoadContext(engine).Assemblies.Concat(AppDomain.CurrentDomain.GetAssemblies()).Distinct())
                 if (a == engine || a.GetReferencedAssemblies().Any(r => r.Name == engine.GetName().Name))
                 {

@@ -1,0 +1,37 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Loads the data tables: Resources/Data/NAME is JSON of the table class (JsonUtility); GetData returns
+/// the rows of the table loaded last.
+/// </summary>
+public class GameRes : LMMonoSingleton<GameRes>
+{
+    private const string s_dataPath = "Data/";
+    private IList mLastData = null;
+
+    public static void Init()
+    {
+        GetInstance();
+    }
+
+    public bool LoadData<TTable, TItem>(string strName, bool bAsync, bool bCache) where TTable : LMGame.DataTable<TItem>
+    {
+        mLastData = null;
+        TextAsset textAsset = Resources.Load<TextAsset>(s_dataPath + strName);
+        if (textAsset == null)
+        {
+            Debug.LogError("Data table : " + strName + " is not exist !!!");
+            return false;
+        }
+        TTable table = JsonUtility.FromJson<TTable>(textAsset.text);
+        mLastData = table.mDataList;
+        return true;
+    }
+
+    public List<TItem> GetData<TItem>()
+    {
+        return mLastData as List<TItem>;
+    }
+}

@@ -1,0 +1,13 @@
+namespace com.CalriTia.StateMachine
+{
+    public interface IState
+    {
+        void InitializeState();
+        void UninitializeState();
+        void UpdateState();
+        void OnStateEnter();
+        void OnStateLeave();
+        void OnStateOverride();
+        void OnStateResume();
+    }
+}
