@@ -21,6 +21,10 @@ namespace GameClient.Tests
         public const int Port = 22322;
         private static readonly string[] s_ownAssemblies = { "UnityEngine", "Plugins", "GameClient", "Player", "protobuf-net" };
 
+        // The loopback address the server stand-in listens on; TEST_LOOPBACK_HOST (e.g. 127.0.0.5) lets
+        // several test runs on one machine keep apart.
+        public static readonly string Host = Environment.GetEnvironmentVariable("TEST_LOOPBACK_HOST") ?? "127.0.0.1";
+
         public GameServer Server { get; private set; }
         public string PrefsDir { get; }
         private readonly AssemblyLoadContext mContext;
@@ -29,7 +33,7 @@ namespace GameClient.Tests
 
         public Game(string prefsDir = null, bool startServer = true, int port = Port)
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+            Environment.SetEnvironmentVariable("GAME_SERVER_HOST", Host);
             PrefsDir = prefsDir ?? Directory.CreateTempSubdirectory("prefs").FullName;
             mContext = new ProgramContext();
             Assembly player = mContext.LoadFromAssemblyName(new AssemblyName("Player"));
@@ -44,7 +48,7 @@ namespace GameClient.Tests
 
         public void StartServer(int port = Port)
         {
-            Server = new GameServer(port);
+            Server = new GameServer(port, Host);
             Server.Start();
         }
 
