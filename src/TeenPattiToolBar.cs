@@ -231,8 +231,8 @@ public class TeenPattiToolBar : MonoBehaviour
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound("TeenPatti_game_pack");
 
             ClientProto.CS_CMD_GAME_MESSAGE msg = new ClientProto.CS_CMD_GAME_MESSAGE();
-            msg.cmd = (int)ActIDDef.GAME_MESSAGE;
-            msg.subcmd = (int)ClientProto.TeenPatti_Subcmd.SUBS_GAME_PACK;
+            msg.cmd = (int)ClientProto.command.CMD_GAME_MESSAGE;
+            msg.subcmd = (int)TeenPattiProto.command.SUBS_GAME_PACK;
             // Pack carries an empty body; the subcommand alone names the move.
             msg.body = new ClientProto.CS_CMD_GAME_MESSAGE_body();
 
@@ -248,8 +248,8 @@ public class TeenPattiToolBar : MonoBehaviour
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound("TeenPatti_game_button");
 
             ClientProto.CS_CMD_GAME_MESSAGE msg = new ClientProto.CS_CMD_GAME_MESSAGE();
-            msg.cmd = (int)ActIDDef.GAME_MESSAGE;
-            msg.subcmd = (int)ClientProto.TeenPatti_Subcmd.SUBS_GAME_SIDESHOW;
+            msg.cmd = (int)ClientProto.command.CMD_GAME_MESSAGE;
+            msg.subcmd = (int)TeenPattiProto.command.SUBS_GAME_SIDESHOW_REQUEST;
             msg.body = new ClientProto.CS_CMD_GAME_MESSAGE_body();
 
             string jsonStr = JsonUtility.ToJson(msg);
@@ -264,8 +264,8 @@ public class TeenPattiToolBar : MonoBehaviour
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound("TeenPatti_game_button");
 
             ClientProto.CS_CMD_GAME_MESSAGE msg = new ClientProto.CS_CMD_GAME_MESSAGE();
-            msg.cmd = (int)ActIDDef.GAME_MESSAGE;
-            msg.subcmd = (int)ClientProto.TeenPatti_Subcmd.SUBS_GAME_CHAAL;
+            msg.cmd = (int)ClientProto.command.CMD_GAME_MESSAGE;
+            msg.subcmd = (int)TeenPattiProto.command.SUBS_GAME_FLLOW;
             msg.body = new ClientProto.CS_CMD_GAME_MESSAGE_body();
 
             string jsonStr = JsonUtility.ToJson(msg);
@@ -280,8 +280,8 @@ public class TeenPattiToolBar : MonoBehaviour
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound("TeenPatti_game_button");
 
             ClientProto.CS_CMD_GAME_MESSAGE msg = new ClientProto.CS_CMD_GAME_MESSAGE();
-            msg.cmd = (int)ActIDDef.GAME_MESSAGE;
-            msg.subcmd = (int)ClientProto.TeenPatti_Subcmd.SUBS_GAME_SHOW;
+            msg.cmd = (int)ClientProto.command.CMD_GAME_MESSAGE;
+            msg.subcmd = (int)TeenPattiProto.command.SUBS_GAME_SHOW;
             msg.body = new ClientProto.CS_CMD_GAME_MESSAGE_body();
 
             string jsonStr = JsonUtility.ToJson(msg);
@@ -296,8 +296,8 @@ public class TeenPattiToolBar : MonoBehaviour
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound("TeenPatti_game_rise");
 
             ClientProto.CS_CMD_GAME_MESSAGE gameMsg = new ClientProto.CS_CMD_GAME_MESSAGE();
-            gameMsg.cmd = (int)ActIDDef.GAME_MESSAGE;
-            gameMsg.subcmd = (int)ClientProto.TeenPatti_Subcmd.SUBS_GAME_CHANGESTAKE;
+            gameMsg.cmd = (int)ClientProto.command.CMD_GAME_MESSAGE;
+            gameMsg.subcmd = (int)TeenPattiProto.command.SUBS_GAME_CHANGESTAKE;
 
             // The stake direction travels as its own JSON string inside privatedata, so the
             // message is serialized twice.
@@ -317,8 +317,8 @@ public class TeenPattiToolBar : MonoBehaviour
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound("TeenPatti_game_button");
 
             ClientProto.CS_CMD_GAME_MESSAGE gameMsg = new ClientProto.CS_CMD_GAME_MESSAGE();
-            gameMsg.cmd = (int)ActIDDef.GAME_MESSAGE;
-            gameMsg.subcmd = (int)ClientProto.TeenPatti_Subcmd.SUBS_GAME_CHANGESTAKE;
+            gameMsg.cmd = (int)ClientProto.command.CMD_GAME_MESSAGE;
+            gameMsg.subcmd = (int)TeenPattiProto.command.SUBS_GAME_CHANGESTAKE;
 
             // Same message as raising the stake, with isAdd false to lower it.
             string strPrivateData = JsonUtility.ToJson(new TeenPattiProto.CS_SUBS_GAME_CHANGESTAKE() { isAdd = false });
