@@ -169,7 +169,7 @@ public class UITableRule : MonoBehaviour
     
     void ProcessLevelRoom(ClientProto.SC_CMD_LEAVE_ROOM levelRoom)
     {
-        // An error string means the leave failed; nothing beyond logging happens either way.
+        // An error string means the leave failed; the player who left goes back to the lobby.
         if(levelRoom.body.error != null && levelRoom.body.error.Length > 0)
         {
             Debug.LogError(" Level Room error " + levelRoom.body.error);
@@ -180,6 +180,10 @@ public class UITableRule : MonoBehaviour
         string strUserID = levelRoom.body.userid;
 
         Debug.Log("strUserID : " + strUserID + " iRemain : " + iRemain);
+        if (strUserID == LMMonoSingleton<ActorManager>.GetInstance().GetActorInfo().mUserID)
+        {
+            HandleBackLobbyEvent(0, null);
+        }
     }
 
     /// <summary>
@@ -189,7 +193,7 @@ public class UITableRule : MonoBehaviour
     {
         if(roomDiss.body.result)
         {
-            mTable.Clear();
+            if (mTable != null) mTable.Clear();
             CStateMachine.ChangeState("CStateHome", false);
            
         }
@@ -350,7 +354,7 @@ public class UITableRule : MonoBehaviour
     void HandleBackLobbyEvent(int iEventID, System.Object args)
     {
         // Clears the table before the state change so no table data outlives the home screen.
-        mTable.Clear();
+        if (mTable != null) mTable.Clear();
         CStateMachine.ChangeState("CStateHome", false);
     }
 
