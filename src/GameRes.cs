@@ -4,12 +4,12 @@ using UnityEngine;
 
 /// <summary>
 /// Loads the data tables: Resources/Data/NAME is JSON of the table class (JsonUtility); GetData returns
-/// the rows of the table loaded last.
+/// the rows of the table of that row type loaded last.
 /// </summary>
 public class GameRes : LMMonoSingleton<GameRes>
 {
     private const string s_dataPath = "Data/";
-    private IList mLastData = null;
+    private Dictionary<System.Type, IList> mLastData = new Dictionary<System.Type, IList>();
 
     public static void Init()
     {
@@ -18,7 +18,7 @@ public class GameRes : LMMonoSingleton<GameRes>
 
     public bool LoadData<TTable, TItem>(string strName, bool bAsync, bool bCache) where TTable : LMGame.DataTable<TItem>
     {
-        mLastData = null;
+        mLastData.Remove(typeof(TItem));
         TextAsset textAsset = Resources.Load<TextAsset>(s_dataPath + strName);
         if (textAsset == null)
         {
@@ -26,12 +26,13 @@ public class GameRes : LMMonoSingleton<GameRes>
             return false;
         }
         TTable table = JsonUtility.FromJson<TTable>(textAsset.text);
-        mLastData = table.mDataList;
+        mLastData[typeof(TItem)] = table.mDataList;
         return true;
     }
 
     public List<TItem> GetData<TItem>()
     {
-        return mLastData as List<TItem>;
+        IList rows;
+        return mLastData.TryGetValue(typeof(TItem), out rows) ? rows as List<TItem> : null;
     }
 }
