@@ -320,10 +320,12 @@ public class TeenPattiTable : BaseTable
             obj.SetActive(false);
         }
 
-        if (mTableScore != null && !mTableScore.activeSelf)
+        // Every seat's chip ends here: only the first to land reveals the pot and starts the deal.
+        if (mTableScore == null || mTableScore.activeSelf)
         {
-            mTableScore.SetActive(true);
+            return;
         }
+        mTableScore.SetActive(true);
 
         if (mTeenPattiSendPokerAnimation != null)
         {
@@ -368,9 +370,7 @@ public class TeenPattiTable : BaseTable
                 }
             }
 
-            // Walks the whole iIndex array, including the unfilled trailing slots that still hold
-            // 0.
-            for (int i = 0; i < iIndex.Length; i++)
+            for (int i = 0; i < iCount; i++)
             {
                 mPlayerList[iIndex[i]].ProcessUnOpenPoker();
             }
@@ -739,7 +739,7 @@ public class TeenPattiTable : BaseTable
         TeenPattiProto.PlayerCardInfo[] playerList = gameShowMsg.playerList;
 
         // An out-of-range chair is only logged. The indexing below still uses it.
-        if (iShowChair > mPlayerList.Count || iShowChair < 0)
+        if (iShowChair >= mPlayerList.Count || iShowChair < 0)
         {
             Debug.Log("iShowChair is error !!");
         }
@@ -917,6 +917,8 @@ public class TeenPattiTable : BaseTable
         TeenPattiProto.GameSceneStatusFree statusFree = gameSceneMsg.statusFree;
         TeenPattiProto.GameSceneStatusPlay statusPlay = gameSceneMsg.statusPlay;
 
+        mCurTurn = iCurTurn;
+        mTotalTurn = iTotoalTurn;
         if (mTableRoomInfo != null)
         {
             mTableRoomInfo.ResetRounds(iCurTurn, iTotoalTurn);
@@ -943,6 +945,7 @@ public class TeenPattiTable : BaseTable
             {
                 mTableScoreText.text = statusPlay.totalStake.ToString();
             }
+            mTableScore.SetActive(true);
 
             int iStake = statusPlay.curStake;
             int iCurUser = statusPlay.curUser;
