@@ -131,8 +131,8 @@ public class LpmjHandCardRoot : MonoBehaviour
                 return;
             }
             ClientProto.CS_CMD_GAME_MESSAGE cs_data = new ClientProto.CS_CMD_GAME_MESSAGE();
-            cs_data.cmd = (int)E_PROTO_CMD.REQ_GAME;
-            cs_data.subcmd = (int)LpmjProto.E_SUBCMD_TYPE.PopCard;
+            cs_data.cmd = (int)ClientProto.command.CMD_GAME_MESSAGE;
+            cs_data.subcmd = (int)LpmjProto.command.eCardOut;
             LpmjProto.CS_SUBS_GAME_POPCARD subs_data = new LpmjProto.CS_SUBS_GAME_POPCARD();
             subs_data.outCard = mHandCardList[iIndex].mCardValue;
             cs_data.body = new ClientProto.CS_CMD_GAME_MESSAGE_body();

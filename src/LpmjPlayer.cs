@@ -218,11 +218,11 @@ public class LpmjPlayer : MonoBehaviour {
                 mOperateNotify.chiList [iIndex * 3 + 1],
                 mOperateNotify.chiList [iIndex * 3 + 2],
             };
-            SendGameMessage((int)enSERVER_CMD.SERVER_CMDSUB_CHOOSE_OPERATE, JsonUtility.ToJson(csGameOperate));
+            SendGameMessage((int)LpmjProto.command.eOperateCardResult, JsonUtility.ToJson(csGameOperate));
         } else if ((mOperateNotify.operateMask & OPERATE_GANG) != 0) {
             csGameOperate.operate = ACK_GANG;
             csGameOperate.gangCard = mOperateNotify.szSelfGangList [iIndex];
-            SendGameMessage((int)enSERVER_CMD.SERVER_CMDSUB_CHOOSE_OPERATE, JsonUtility.ToJson(csGameOperate));
+            SendGameMessage((int)LpmjProto.command.eOperateCardResult, JsonUtility.ToJson(csGameOperate));
         }
     }
 
@@ -356,7 +356,7 @@ public class LpmjPlayer : MonoBehaviour {
         mOperateRoot.gameObject.SetActive(false);
         CS_SUBS_GAME_OPERATE csGameOperate = new CS_SUBS_GAME_OPERATE();
         csGameOperate.operate = ACK_PENG;
-        SendGameMessage((int)enSERVER_CMD.SERVER_CMDSUB_CHOOSE_OPERATE, JsonUtility.ToJson(csGameOperate));
+        SendGameMessage((int)LpmjProto.command.eOperateCardResult, JsonUtility.ToJson(csGameOperate));
     }
 
     void SendGameMessage(int iSubCmd, string privateData) {
@@ -406,13 +406,13 @@ public class LpmjPlayer : MonoBehaviour {
         // A kong on another player's discard needs no card choice. A kong on the player's own turn
         // has to name which card to kong.
         if (mOperateNotify.isOwnTake == false) {
-            SendGameMessage((int)enSERVER_CMD.SERVER_CMDSUB_CHOOSE_OPERATE, JsonUtility.ToJson(csGameOperate));
+            SendGameMessage((int)LpmjProto.command.eOperateCardResult, JsonUtility.ToJson(csGameOperate));
         } else {
             // With only one possible kong the choice is sent at once. With more, one group is
             // shown per choice, up to three slots.
             if (mOperateNotify.szSelfGangList.Length == 1) {
                 csGameOperate.gangCard = mOperateNotify.szSelfGangList [0];
-                SendGameMessage((int)enSERVER_CMD.SERVER_CMDSUB_CHOOSE_OPERATE, JsonUtility.ToJson(csGameOperate));
+                SendGameMessage((int)LpmjProto.command.eOperateCardResult, JsonUtility.ToJson(csGameOperate));
             } else {
                 mOperateLayerRoot.SetActive(true);
                 for (int i = 0; i < mOperateGroupList.Length; ++i) {
@@ -453,7 +453,7 @@ public class LpmjPlayer : MonoBehaviour {
             CS_SUBS_GAME_OPERATE csGameOperate = new CS_SUBS_GAME_OPERATE();
             csGameOperate.operate = ACK_CHI;
             csGameOperate.chiList = mOperateNotify.chiList;
-            SendGameMessage((int)enSERVER_CMD.SERVER_CMDSUB_CHOOSE_OPERATE, JsonUtility.ToJson(csGameOperate));
+            SendGameMessage((int)LpmjProto.command.eOperateCardResult, JsonUtility.ToJson(csGameOperate));
         } else {
             mOperateLayerRoot.SetActive(true);
             for (int i = 0; i < mOperateGroupList.Length; ++i) {
@@ -480,14 +480,14 @@ public class LpmjPlayer : MonoBehaviour {
         mOperateRoot.gameObject.SetActive(false);
         CS_SUBS_GAME_OPERATE csGameOperate = new CS_SUBS_GAME_OPERATE();
         csGameOperate.operate = ACK_HU;
-        SendGameMessage((int)enSERVER_CMD.SERVER_CMDSUB_CHOOSE_OPERATE, JsonUtility.ToJson(csGameOperate));
+        SendGameMessage((int)LpmjProto.command.eOperateCardResult, JsonUtility.ToJson(csGameOperate));
     }
 
     void ProcessGuoClick() {
         mOperateRoot.gameObject.SetActive(false);
         CS_SUBS_GAME_OPERATE csGameOperate = new CS_SUBS_GAME_OPERATE();
         csGameOperate.operate = ACK_EMPTY;
-        SendGameMessage((int)enSERVER_CMD.SERVER_CMDSUB_CHOOSE_OPERATE, JsonUtility.ToJson(csGameOperate));
+        SendGameMessage((int)LpmjProto.command.eOperateCardResult, JsonUtility.ToJson(csGameOperate));
     }
 
     public void ResetHandCardPos() {

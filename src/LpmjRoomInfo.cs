@@ -42,10 +42,10 @@ public class LpmjRoomInfo : BaseTableRoomInfo {
 
     public void UpdateBaoDisplay() {
         mBaopaiRoot.gameObject.SetActive(true);
-        // CARD_MASK_ABS holds the suit in the upper bits, which are shifted down by 4.
-        // CARD_MASK_DATA holds the rank. Together they pick the sprite font_<suit>_<rank>.
-        int cardAbs = (mTable.mOriginBaoCard & (int)enCardMask.CARD_MASK_ABS) >> 4;
-        int cardData = mTable.mOriginBaoCard & (int)enCardMask.CARD_MASK_DATA;
+        // MASK_COLOR holds the suit in the upper bits, which are shifted down by 4.
+        // MASK_VALUE holds the rank. Together they pick the sprite font_<suit>_<rank>.
+        int cardAbs = (mTable.mOriginBaoCard & LpmjTable.MASK_COLOR) >> 4;
+        int cardData = mTable.mOriginBaoCard & LpmjTable.MASK_VALUE;
         mBaoValue.sprite = Resources.Load<Sprite>("Lpmj/font_small/font_" + cardAbs + "_" + cardData);
     }
 }

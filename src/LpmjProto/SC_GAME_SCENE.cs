@@ -189,4 +189,130 @@ namespace LpmjProto
 		{
 		}
 	}
+
+	[Serializable]
+	public class SC_SUBS_GAME_START
+	{
+		public int curTurn;
+
+		public int totalTurn;
+
+		public int bankUser;
+
+		public int[] sliceCount;
+
+		public int tail;
+
+		public int magicIndex;
+
+		public int[] szCardList;
+	}
+
+	[Serializable]
+	public class SC_SUBS_OPERATE_NOTIFY
+	{
+		public int operateMask;
+
+		public int operateCard;
+
+		public bool isOwnTake;
+
+		public int[] chiList;
+
+		public int[] szSelfGangList;
+
+		public TingDetail[] szTingList;
+	}
+
+	[Serializable]
+	public class SC_SUBS_GAME_OPERATE
+	{
+		public int chair;
+
+		public int operate;
+
+		public int operateCard;
+
+		public bool isAnGang;
+
+		public int[] chiList;
+
+		public int leftHandCardCnt;
+	}
+
+	[Serializable]
+	public class PlayerConcludeInfo
+	{
+		public int chair;
+
+		public int huType;
+
+		public int huKindMask;
+
+		public int huScore;
+
+		public int baoScore;
+
+		public int resultScore;
+
+		public CardGroup[] cardGroupList;
+
+		public int[] handCardList;
+	}
+
+	[Serializable]
+	public class PlayerGameRecord
+	{
+		public int chair;
+
+		public int zimoCnt;
+
+		public int jiepaoCnt;
+
+		public int dianpaoCnt;
+
+		public int dabaoCnt;
+
+		public int totalScore;
+
+		public bool isBigWin;
+
+		public bool isBigPao;
+	}
+
+	[Serializable]
+	public class GameScenePlayerInfo
+	{
+		public int chiar;
+
+		public int score;
+
+		public int handCardCount;
+
+		public int[] handCardList;
+
+		public CardGroup[] cardGroupList;
+
+		public int[] discardList;
+	}
+
+	[Serializable]
+	public class GameSceneStatusPlay
+	{
+		public int bankUser;
+
+		public int curUser;
+
+		public int magicIndex;
+
+		public int popCard;
+
+		public int lastDiscardUser;
+
+		public int leftcardcnt;
+
+		public GameScenePlayerInfo[] playerInfoList;
+
+		public SC_SUBS_OPERATE_NOTIFY operateInfo;
+	}
 }
