@@ -2,8 +2,8 @@ using UnityEngine;
 using LpmjProto;
 
 /// <summary>
-/// One meld (children Card0..Card3): 3 cards for chi and peng, 4 for gang; a concealed gang shows
-/// backs, but the local seat sees its fourth card.
+/// One meld, its cards Card0..Card3 made from the prefab "Lpmj/CardGroupCard": 3 cards for chi and
+/// peng, 4 for gang; a concealed gang shows backs, but the local seat sees its fourth card.
 /// </summary>
 public class LpmjCardGroup : MonoBehaviour
 {
@@ -19,10 +19,13 @@ public class LpmjCardGroup : MonoBehaviour
         {
             return;
         }
+        GameObject prefab = Resources.Load<GameObject>("Lpmj/CardGroupCard");
         mCardList = new LpmjCardGroupCard[4];
         for (int i = 0; i < 4; i++)
         {
-            mCardList[i] = transform.FindChild("Card" + i).gameObject.AddComponent<LpmjCardGroupCard>();
+            GameObject cardObj = GameObject.Instantiate(prefab, transform) as GameObject;
+            cardObj.name = "Card" + i;
+            mCardList[i] = cardObj.AddComponent<LpmjCardGroupCard>();
             mCardList[i].BindPlayer(player);
         }
     }
@@ -52,6 +55,7 @@ public class LpmjCardGroup : MonoBehaviour
             bool bChi = !bChiShown && group.chiCard != 0 && card == group.chiCard;
             bChiShown |= bChi;
             bool bBao = card == mPlayer.mLpmjTable.mMagicCard;
+            mCardList[i].mValueImage.gameObject.SetActive(true);
             if (bResult)
             {
                 mCardList[i].UpdateResultDisplay(card, bChi, bBao);
@@ -62,7 +66,6 @@ public class LpmjCardGroup : MonoBehaviour
             }
             else
             {
-                mCardList[i].mValueImage.gameObject.SetActive(true);
                 mCardList[i].UpdateDisplay(card, bChi, bBao);
             }
         }

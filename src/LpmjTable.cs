@@ -86,11 +86,6 @@ public class LpmjTable : BaseTable
 
     public void updateBeforeNextGame()
     {
-        RoomDetail roomDetail = LobbyManager.GetInstance().GetRoomDetail();
-        for(int index = 0; index < roomDetail.memberlist.Length;index++)
-        {
-            roomDetail.memberlist[index].bReady = false;
-        }
         for(int index = 0; index < mPlayerList.Length; index++)
         {
             int viewId = GetViewIDFromChair(mPlayerList[index].mChairID);
@@ -609,6 +604,12 @@ public class LpmjTable : BaseTable
 
     private void ProcessConcludeMsg(LpmjProto.SC_SUBS_GAME_CONCLUDE concludeMsg)
     {
+        // The round is over: ready marks from now on are for the next round.
+        RoomDetail roomDetail = LobbyManager.GetInstance().GetRoomDetail();
+        for(int index = 0; index < roomDetail.memberlist.Length;index++)
+        {
+            roomDetail.memberlist[index].bReady = false;
+        }
         StartCoroutine(ShowConcludeInfo(concludeMsg));
     }
 
