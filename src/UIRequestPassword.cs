@@ -89,7 +89,7 @@ public class UIRequestPassword : MonoBehaviour
         }
 
         CS_CMD_PHONE_AUTH cs = new CS_CMD_PHONE_AUTH();
-        cs.cmd = (int)CMDID.CMD_PHONE_AUTH;
+        cs.cmd = (int)ClientProto.command.CMD_PHONE_AUTH;
         cs.body = new CS_CMD_PHONE_AUTH_body();
         cs.body.countryCode = GameConfig.COUNTRY_CODE;
         cs.body.authCode = mCodeInputField.text;
@@ -105,7 +105,7 @@ public class UIRequestPassword : MonoBehaviour
     private void HandleGetEvent()
     {
         CS_CMD_PHONE_REQ_AUTHCODE cs = new CS_CMD_PHONE_REQ_AUTHCODE();
-        cs.cmd = (int)CMDID.CMD_PHONE_REQ_AUTHCODE;
+        cs.cmd = (int)ClientProto.command.CMD_PHONE_REQ_AUTHCODE;
         cs.body = new CS_CMD_PHONE_REQ_AUTHCODE_body();
         cs.body.countryCode = GameConfig.COUNTRY_CODE;
         cs.body.phoneNum = mNuberInputField.text;
