@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Linq.Expressions;
 using Xunit;
 
 namespace GameClient.Tests
@@ -35,25 +34,12 @@ namespace GameClient.Tests
         {
             var game = new Game();
             game.EnterRoom("2", "{\"isLimit\":true}");
-            RouteGameMessages(game);
             mMessages = game.Subscribe(106);
             if (bank < 0) return game;
             if (bank == 0) hand = hand.Replace("[", "[5,");
             Started(game, "{\"curTurn\":1,\"totalTurn\":8,\"bankUser\":" + bank + ",\"sliceCount\":[3,4,2,5],\"tail\":108,\"magicIndex\":4,\"szCardList\":" + hand + "}");
             game.Frames(5);
             return game;
-        }
-
-        // Until the table frame's UITableRule is in the scene: game messages (event 106) go to LpmjTable as it would pass them.
-        private static void RouteGameMessages(Game game)
-        {
-            object table = game.Component("LpmjTable", "LpmjTable");
-            var id = Expression.Parameter(typeof(int));
-            var args = Expression.Parameter(typeof(object));
-            var call = Expression.Call(Expression.Constant(table), table.GetType().GetMethod("ProcessGameMessage"), Expression.Convert(args, game.TypeOf("EventArgs_GameMessage")));
-            var handler = Expression.Lambda(game.TypeOf("EventNotify"), call, id, args).Compile();
-            object channel = game.Singleton("GlobalEventNotify");
-            channel.GetType().GetMethod("SubscribeEvent").Invoke(channel, new object[] { 106, handler });
         }
 
         private static bool Interactable(Game game, string button) => (bool)Game.Get(game.Component(P0 + "mOperateRoot/" + button, "UnityEngine.UI.Button"), "interactable");
@@ -74,7 +60,8 @@ namespace GameClient.Tests
             Assert.Null(game.Find(P0 + "mHandCardRoot/HandCard1/Value/baoFlag"));
             Assert.NotNull(game.Find(P2 + "mHandCardRoot/HandCard12"));
             Assert.Null(game.Find(P2 + "mHandCardRoot/HandCard13"));
-            Assert.Contains("mBaopaiRoot/Value  sprite=Lpmj/font_small/font_0_4", screen);
+            Assert.Contains("LpmjRoomInfo/mBaopaiRoot/Value  sprite=Lpmj/font_small/font_0_4", screen);
+            Assert.Contains("LpmjRoomInfo/mIsLimit  text=\"封顶\"", screen);
             Assert.Contains("LpmjTable/mLeftCardCount  text=\"81\"", screen);
             Assert.Contains("LpmjTable/mCountDown/mText  text=\"15\"", screen);
             game.Frames(1.1f);
@@ -241,7 +228,6 @@ namespace GameClient.Tests
         public void FinalRecordShowsAfterTheLastRoundSharesAndGoesBack()
         {
             using var game = Table(bank: 1);
-            var back = game.Subscribe(122);
             Send(game, 5, Conclude.Replace("FIN", "8"));
             Send(game, 6, "{\"szRecordList\":[{\"chair\":0,\"zimoCnt\":2,\"totalScore\":40,\"isBigWin\":true},{\"chair\":1,\"dianpaoCnt\":3,\"totalScore\":-40,\"isBigPao\":true}]}");
             game.Frames(2);
@@ -257,7 +243,7 @@ namespace GameClient.Tests
             game.Cmd("click LpmjTable/mGameRecordRoot/mShareBt");
             game.UntilLog("ShareScreenPic");
             game.Cmd("click LpmjTable/mGameRecordRoot/mBackBt");
-            Assert.Single(back);
+            game.UntilScreen("scene: Lobby");
         }
 
         [Fact]
@@ -287,11 +273,13 @@ namespace GameClient.Tests
         public void ChatShowsOverTheSpeakersSeatForAWhile()
         {
             using var game = Table();
-            game.Push("{\"cmd\":18,\"body\":{\"playerId\":\"1002\",\"content\":{\"type\":3,\"tent\":\"3\"}}}");
-            game.UntilScreen(P2 + "mEmotionObj/Image  sprite=Emoj/emoj_01");
-            Assert.Null(game.Find(P0 + "mEmotionObj"));
+            game.Push("{\"cmd\":18,\"body\":{\"playerId\":\"1002\",\"content\":{\"type\":2,\"tent\":\"5\"}}}");
+            game.UntilScreen(P2 + "mChatCommonObj/Text  text=\"不要走，决战到天亮\"");
+            Assert.Null(game.Find(P0 + "mChatCommonObj"));
             game.Frames(2.5f);
-            Assert.DoesNotContain("mEmotionObj", game.Screen());
+            Assert.DoesNotContain("mChatCommonObj", game.Screen());
+            game.Push("{\"cmd\":18,\"body\":{\"playerId\":\"1001\",\"content\":{\"type\":3,\"tent\":\"3\"}}}");
+            game.UntilScreen(P0 + "mEmotionObj/Image  sprite=Emoj/emoj_01");
         }
     }
 }
