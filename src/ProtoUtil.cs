@@ -58,6 +58,16 @@ public enum enPokerCard
     SQUARE = 4,
 }
 
+/// <summary>
+/// Card ranks; each value is its number, so a card's server id is the suit base plus it (e.g. 405).
+/// </summary>
+public enum enPokerCard_Num
+{
+    CARD_A = 1,
+    CARD_5 = 5,
+    CARD_10 = 10,
+}
+
 public struct stGoodInfo
 {
     /// <summary>

@@ -81,6 +81,11 @@ public class ShopManager : LMMonoSingleton<ShopManager>
 
 	public void OnPaymentCallback(string ret)
 	{
+		UILobbyShop shop = FindObjectOfType<UILobbyShop>();
+		if (shop != null)
+		{
+			shop.OnPaymentCallback(int.Parse(ret), mLastOrder, mLastMoney);
+		}
 	}
 
 

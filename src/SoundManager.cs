@@ -44,8 +44,7 @@ public class SoundManager : LMMonoSingleton<SoundManager>
 	public void BGMude()
 	{
 		int iMusicOn = PlayerPrefs.GetInt(GameConfig.SETTING_MUSIC_ON, 0);
-		// Note the music key is inverted: 0 (the default) means unmuted, unlike the sound key
-		// where 0 means muted.
+		// The key is inverted, as the settings panel stores it: 0 (the default) means unmuted.
 		mBgAudioSource.mute = (iMusicOn == 0) ? false : true;
 	}
 
@@ -81,8 +80,8 @@ public class SoundManager : LMMonoSingleton<SoundManager>
 		{
 			player.clip = mSoundDictionary[soundName];
 			player.loop = false;
-			// Sound is muted unless the setting is above 0, so effects are off by default.
-			player.mute = (iSoundOn > 0)? false : true;
+			// Inverted like the music key: 0 (the default) means unmuted.
+			player.mute = (iSoundOn > 0)? true : false;
 			player.Play();
 		}
 		else
@@ -98,7 +97,7 @@ public class SoundManager : LMMonoSingleton<SoundManager>
 		{
 			mSoundAudioSource.clip = mSoundDictionary[soundName];
 			mSoundAudioSource.loop = false;
-			mSoundAudioSource.mute = (iSoundOn > 0)? false : true;
+			mSoundAudioSource.mute = (iSoundOn > 0)? true : false;
 			mSoundAudioSource.Play();
 		}
 		else

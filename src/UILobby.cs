@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using ClientProto;
 
 /// <summary>
 /// Main lobby screen. It switches between resume and create depending on whether the player already

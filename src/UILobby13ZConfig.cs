@@ -242,14 +242,11 @@ public class UILobby13ZConfig : UILobbyCreateRoomConfig
     {
         EventArgs_QueryGameConfig stEventArgs = (EventArgs_QueryGameConfig)args;
 
+        ClientProto.SC_CMD_QUERY_GAMECONFIG_body body = stEventArgs.mQueryGameConfigRes.body;
         // Replies for other game ids share this event and are ignored here.
-        if (stEventArgs.mQueryGameConfigRes.body.gameid.Equals(mGameID) )
+        if (body != null && body.gameid == mGameID && body.result)
         {
-            ClientProto.SC_CMD_QUERY_GAMECONFIG_body body = stEventArgs.mQueryGameConfigRes.body;
-            if (body != null && body.result)
-            {
-                UpdateData(body);
-            }
+            UpdateData(body);
         }
     }
 

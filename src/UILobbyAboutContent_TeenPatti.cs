@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FenbeNex;
 
 public class UILobbyAboutContent_TeenPatti : UILobbyAboutContent
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FenbeNex;
 
 public class UILobbyAboutContent_lpmj : UILobbyAboutContent
 {
@@ -42,7 +41,7 @@ public class UILobbyAboutContent_lpmj : UILobbyAboutContent
             int resID = int.Parse(strID);
 
             //规则配置对象
-            FenbeNex.AboutRuleItem ruleItem = LMMonoSingleton<AboutManager>.GetInstance().GetAboutRuleItem(resID);
+            LMGame.AboutRuleItem ruleItem = LMMonoSingleton<AboutManager>.GetInstance().GetAboutRuleItem(resID);
             if (ruleItem != null)
             {
                 string contentStr = LMMonoSingleton<LocManager>.GetInstance().GetText((enLanguage)ruleItem.mContentID);

@@ -9,7 +9,7 @@ public class UILobbyCreateRoom : MonoBehaviour
 {
 #pragma warning disable 649
     [SerializeField]
-    UILobbyRuleSelect   mLobbyRuleSelect = null;
+    UILobbyRecordRuleSelect mLobbyRuleSelect = null;
     [SerializeField]
     GameObject          mCreateRuleRoot = null;
     [SerializeField]

@@ -60,7 +60,7 @@ public class UILobbyShop : MonoBehaviour {
 	/// A nonzero error code only logs and leaves the first-pay flags unchanged. On success every
 	/// cell drops its first-pay marker and the server is asked to refresh assets.
 	/// </summary>
-	private void OnPaymentCallback(int errorCode, string strOrderID, int money){
+	public void OnPaymentCallback(int errorCode, string strOrderID, int money){
 		if (errorCode != 0) {
 			Debug.LogError("payment error:" + errorCode);
 			return;

@@ -24,4 +24,10 @@ namespace ClientProto
 
 		public int viptime;
 	}
+
+	[Serializable]
+	public class CS_CMD_REFRESH_ASSET
+	{
+		public int cmd;
+	}
 }
