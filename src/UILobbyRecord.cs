@@ -83,7 +83,8 @@ public class UILobbyRecord : MonoBehaviour
             //设定RuleSelect的显示
             if (mUILobbyRecordRuleSelect != null)
             {
-                mUILobbyRecordRuleSelect.SetDisplay(info.mGameList);
+                // A tab only for the games that have a record panel.
+                mUILobbyRecordRuleSelect.SetDisplay(info.mGameList.FindAll(g => LoadRecordRule(g.gameid) != null));
             }
 
             //先把Record root父节点下所有子节点删掉

@@ -142,6 +142,7 @@ namespace GameClient.Tests
             Assert.Contains(row + "mPlayerScoreText/1  text=\"-5\"", screen);
             Assert.False(Shown(game, row + "mPlayerNameText/2"));
 
+            Assert.Equal(2, game.Screen().Split('\n').Count(l => l.Contains("mUILobbyRecordRuleSelect/mRootObj/RuleItem(Clone)/mGameNameText")));
             ClickChild(game, "UILobby/mLobbyRecord/mUILobbyRecordRuleSelect/mRootObj", 1, "mButton");
             game.UntilSent("\"cmd\":7", "\"gameid\":2");
             Assert.True(Shown(game, "UILobby/mLobbyRecord/mRuleRoot/Record_2(Clone)"));
