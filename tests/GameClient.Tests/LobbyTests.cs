@@ -44,7 +44,7 @@ namespace GameClient.Tests
             Assert.True(Shown(game, "UILobby/mResumeButton") && !Shown(game, "UILobby/mCreateButton"));
 
             game.Push("{\"cmd\":5,\"body\":{\"existroom\":false,\"roomlist\":[]}}");
-            Assert.True(!Shown(game, "UILobby/mResumeButton") && Shown(game, "UILobby/mCreateButton"));
+            game.Until(() => !Shown(game, "UILobby/mResumeButton") && Shown(game, "UILobby/mCreateButton"), "create offered");
             game.Push("{\"cmd\":8,\"body\":{\"roomcard\":25,\"viptime\":0}}");
             game.UntilScreen("mCardText  text=\"25\"");
         }
@@ -82,7 +82,7 @@ namespace GameClient.Tests
             using var game = new Game();
             game.LogIn();
             game.Push("{\"cmd\":" + cmd + ",\"body\":{\"result\":false,\"error\":\"" + error + "\"}}");
-            Assert.Contains("UIRoot/MessageBox(Clone)/mContentText  text=\"" + text + "\"", game.Screen());
+            game.UntilScreen("UIRoot/MessageBox(Clone)/mContentText  text=\"" + text + "\"");
             game.Cmd("click UIRoot/MessageBox(Clone)/mCloseButton");
             Assert.False(Shown(game, "UIRoot/MessageBox(Clone)"));
             Assert.Equal("CStateHome", State(game));
@@ -93,6 +93,7 @@ namespace GameClient.Tests
         {
             using var game = Lobby();
             game.Push("{\"cmd\":5,\"body\":{\"existroom\":true,\"roomlist\":[{\"roomid\":\"654321\"},{\"roomid\":\"111111\"}]}}");
+            game.Until(() => Shown(game, "UILobby/mResumeButton"), "resume offered");
             game.Cmd("click UILobby/mResumeButton");
             game.UntilSent("\"cmd\":9", "\"roomid\":\"654321\"");
         }
@@ -105,7 +106,7 @@ namespace GameClient.Tests
             game.UntilSent("\"cmd\":12", "\"gameid\":\"1\"", "\"mode\":1");
             game.Push("{\"cmd\":12,\"body\":{\"gameid\":\"1\",\"result\":true,\"configList\":[{\"gamecount\":10,\"cost\":2},{\"gamecount\":20,\"cost\":3}]}}");
             const string panel = "UILobby/mLobbyCreateRoom/mCreateRuleRoot/CreateRoomRule_1(Clone)/";
-            Assert.Contains(panel + "mRoomCard  text=\"X8\"", game.Screen());
+            game.UntilScreen(panel + "mRoomCard  text=\"X8\"");
             Assert.Equal(3, game.Screen().Split('\n').Count(l => l.Contains("mGameNameText")));
 
             foreach (string toggle in new[] { "mToggle20Button", "mToggle3", "mToggleMingPaiButton", "mToggleNoButton" })
@@ -133,9 +134,9 @@ namespace GameClient.Tests
             game.UntilSent("\"cmd\":7", "\"gameid\":1");
             game.Push("{\"cmd\":7,\"body\":{\"recordList\":[{\"roomid\":\"123456\",\"time\":\"2024-05-01 20:00:00\",\"isWin\":true,"
                 + "\"scoreList\":[{\"playerName\":\"alice\",\"score\":5},{\"playerName\":\"bob\",\"score\":-5}]}]}}");
-            string screen = game.Screen();
             const string row = "UILobby/mLobbyRecord/mRuleRoot/Record_1(Clone)/mRecordRoot/RecordItem(Clone)/";
-            Assert.Contains(row + "mRoomIDText  text=\"Room ID : 123456\"", screen);
+            game.UntilScreen(row + "mRoomIDText  text=\"Room ID : 123456\"");
+            string screen = game.Screen();
             Assert.Contains(row + "mDateText  text=\"2024-05-01 20:00:00\"", screen);
             Assert.Contains(row + "mPlayerNameText/1  text=\"bob\"", screen);
             Assert.Contains(row + "mPlayerScoreText/0  text=\"+5\"", screen);
@@ -215,9 +216,9 @@ namespace GameClient.Tests
             game.UntilSent("\"cmd\":24", "\"agentCode\":\"8888\"");
             Assert.Single(game.Server.Frames, f => f.Contains("\"cmd\":24"));
             game.Push("{\"cmd\":24,\"body\":{\"result\":false,\"errmsg\":\"unknown code\"}}");
-            Assert.Contains("mResultText  text=\"unknown code\"", game.Screen());
+            game.UntilScreen("mResultText  text=\"unknown code\"");
             game.Push("{\"cmd\":24,\"body\":{\"result\":true}}");
-            Assert.Contains("mResultText  text=\"Invitation code accepted\"", game.Screen());
+            game.UntilScreen("mResultText  text=\"Invitation code accepted\"");
         }
 
         private static void Buy(Game game)
@@ -226,12 +227,13 @@ namespace GameClient.Tests
             game.UntilSent("{\"cmd\":19}");
             game.Push("{\"cmd\":19,\"body\":{\"isPayed\":false,\"itemList\":[{\"itemID\":7,\"price\":600,\"discountprice\":500,\"itemSubject\":\"10 cards\",\"itemText\":\"t\",\"addtionText\":\"\"}]}}");
             const string item = "UILobby/mLobbyShop/mRoot/ShopItem(Clone)/";
-            Assert.Contains(item + "mNormalPrice  text=\"¥6\"", game.Screen());
+            game.UntilScreen(item + "mNormalPrice  text=\"¥6\"");
             Assert.Contains(item + "mDiscountPrice  text=\"¥5\"", game.Screen());
             Assert.True(Shown(game, item + "mFirstPayNotifyObj") && !Shown(game, item + "mAddTionObj"));
             game.Cmd("click " + item + "mShopItemButton");
             game.UntilSent("\"cmd\":20", "\"itemId\":7");
             game.Push("{\"cmd\":20,\"body\":{\"itemId\":7,\"orderID\":\"order-1\"}}");
+            game.UntilLog("PayWeChat(");
             Assert.Contains(game.Logs, l => l.Contains("PayWeChat(") && l.Contains("#500#t#10 cards#") && l.EndsWith("#order-1)"));
         }
 
@@ -273,7 +275,7 @@ namespace GameClient.Tests
             game.Cmd("click UILobby/mCreateButton");
             game.Push("{\"cmd\":12,\"body\":{\"result\":false,\"errmsg\":\"busy\"}}");
             game.Push("{\"cmd\":12,\"body\":{\"gameid\":\"1\",\"result\":true,\"configList\":[{\"gamecount\":10,\"cost\":1}]}}");
-            Assert.Contains("mRoomCard  text=\"X4\"", game.Screen());
+            game.UntilScreen("mRoomCard  text=\"X4\"");
             Assert.DoesNotContain(game.Logs, l => l.Contains("Exception"));
         }
     }
