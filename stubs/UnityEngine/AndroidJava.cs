@@ -1,4 +1,4 @@
-// Stand-in for Unity's Java bridge to the phone's services: every call is logged and answers a default.
+// Stand-in for Unity's Java bridge to the phone's services: every call is logged and answers a default (a payment: unpaid).
 using System.Collections;
 
 namespace UnityEngine
