@@ -84,6 +84,8 @@ public class PlayerHost
             case "send":
                 if (target == null) return "no object: " + arg1;
                 string[] methodArg = rest.Split(' ', 2);
+                // Payment answers come from the billing stand-in alone, which answers unpaid.
+                if (methodArg[0] == "OnPaymentCallback") return "no payment answers here: the billing stand-in answers unpaid";
                 if (methodArg.Length > 1) target.SendMessage(methodArg[0], methodArg[1]);
                 else target.SendMessage(methodArg[0]);
                 return string.Empty;
