@@ -162,7 +162,6 @@ namespace GameClient.Tests
         public void OperateResultShowsTheMeldTakesItsCardsAndPlaysActionAndVoice()
         {
             using var game = Table(bank: 1);
-            game.TypeOf("UnityEngine.PlayerPrefs").GetMethod("SetInt").Invoke(null, new object[] { "_SOUND_ON_", 1 });
             Send(game, 7, "{\"chair\":0,\"operate\":2,\"operateCard\":33,\"leftHandCardCnt\":11}");
             string screen = game.Screen();
             Assert.Equal(3, screen.Split('\n').Count(l => l.StartsWith(P0 + "mCardGroupRoot/CardGroup0/") && l.EndsWith("font_big/font_2_1")));
