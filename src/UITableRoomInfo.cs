@@ -15,6 +15,22 @@ public class UITableRoomInfo : MonoBehaviour
     [SerializeField]
     private BaseTableRoomInfo mRoomInfo;
 
+    void OnEnable()
+    {
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_COMMON_UPDATESCENE, HandleUpdateSceneEvent);
+    }
+
+    void OnDisable()
+    {
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_COMMON_UPDATESCENE, HandleUpdateSceneEvent);
+    }
+
+    private void HandleUpdateSceneEvent(int iEventID, System.Object args)
+    {
+        EventArgs_CommonUpdateScene scene = (EventArgs_CommonUpdateScene)args;
+        ResetRounds(scene.iCurTurn, scene.iTotalGameCount);
+    }
+
     public void SetDisplay()
     {
         ClientProto.RoomDetail curRoom = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomDetail();

@@ -63,6 +63,7 @@ namespace GameClient.Tests
             Assert.Contains("LpmjRoomInfo/mBaopaiRoot/Value  sprite=Lpmj/font_small/font_0_4", screen);
             Assert.Contains("LpmjRoomInfo/mIsLimit  text=\"封顶\"", screen);
             Assert.Contains("LpmjTable/mLeftCardCount  text=\"81\"", screen);
+            Assert.Contains("mTableRoomInfo/mRoundsText  text=\"1/8\"", screen);
             Assert.Contains("LpmjTable/mCountDown/mText  text=\"15\"", screen);
             game.Frames(1.1f);
             Assert.Contains("LpmjTable/mCountDown/mText  text=\"14\"", game.Screen());
