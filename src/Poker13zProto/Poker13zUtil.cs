@@ -36,6 +36,22 @@ namespace Poker13zProto
     }
 
     /// <summary>
+    /// Hand types, 1 to 9 in rising strength; the tip arrays are indexed by type - 1.
+    /// </summary>
+    public enum enCardType
+    {
+        CT_SINGLE = 1,
+        CT_1DOUBLE = 2,
+        CT_2DOUBLE = 3,
+        CT_3T = 4,
+        CT_5STRAIGHT = 5,
+        CT_5FLUSH = 6,
+        CT_3T_1DOUBLE = 7,
+        CT_4T_SINGLE = 8,
+        CT_5STRAIGHT_FLUSH = 9,
+    }
+
+    /// <summary>
     /// Values start at 1, so a zero default is not a valid show type.
     /// </summary>
     public enum enShowType
