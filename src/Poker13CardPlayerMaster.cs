@@ -1022,7 +1022,7 @@ public class Poker13CardPlayerMaster : Poker13CardPlayer
 				//循环计数，置0
 				mTipArray[cardIndex] = 0;
 				//当前提示设置为本种牌类型提示中的第1个
-				iMacthID = mTipArray[cardIndex];
+				iMacthID = mTipArray[cardIndex]++;
 			}
 		}
 
@@ -1124,7 +1124,7 @@ public class Poker13CardPlayerMaster : Poker13CardPlayer
 						args.mEventID = GlobalEventDef.EVENT_GLOBAL_PUTCARD_REEOR;
 						args.mPutCardError = "当前牌不符合头道上牌标准! 头道只能上三张牌";
 
-						LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_PUTCARD_REEOR, args);
+						LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, args);
 					}			
 				}
 			}
@@ -1143,7 +1143,7 @@ public class Poker13CardPlayerMaster : Poker13CardPlayer
 						args.mEventID = GlobalEventDef.EVENT_GLOBAL_PUTCARD_REEOR;
 						args.mPutCardError = "当前牌不符合中道上牌标准! 中道只能上五张牌";
 
-						LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_PUTCARD_REEOR, args);
+						LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, args);
 					}							
 				}
 			}
@@ -1162,7 +1162,7 @@ public class Poker13CardPlayerMaster : Poker13CardPlayer
 						args.mEventID = GlobalEventDef.EVENT_GLOBAL_PUTCARD_REEOR;
 						args.mPutCardError = "当前牌不符合尾道上牌标准! 尾道只能上五张牌";
 
-						LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_PUTCARD_REEOR, args);
+						LMMonoSingleton<GlobalEventNotify>.GetInstance().SetEvent((int)GlobalEventDef.EVENT_GLOBAL_GAMEMESSAGE, args);
 					}	
 				}
 			}

@@ -87,11 +87,15 @@ public class PokerCardConfig
     }
 
     /// <summary>
-    /// Inverse of the rank mapping; returns -1 only when the suit matches none of the four
-    /// branches.
+    /// Inverse of the rank mapping (an ace is coded 14, as dealt); returns -1 only when the suit
+    /// matches none of the four branches.
     /// </summary>
     public static int GetPokerServerData(enPokerCard pokerCard, enPokerCard_Num num)
     {
+        if (num == enPokerCard_Num.CARD_A)
+        {
+            num = (enPokerCard_Num)14;
+        }
         if (pokerCard == enPokerCard.BLACK)
         {
             return 400 + (int)num;
