@@ -141,9 +141,9 @@ namespace GameClient.Tests
             Server(game, 4, "{\"firstList\":[414,313,212],\"middleList\":[111,410,309,208,107],\"lastList\":[406,305,204,103,402]}");
         }
 
-        private static string Compare(int chair, int score, string shot) =>
+        private static string Compare(int chair, int score, string shot, bool sweep = false) =>
             "{\"chairId\":" + chair + ",\"resList\":[{\"cardList\":[414,313,212],\"iScore\":" + score + ",\"cardType\":1},{\"cardList\":[111,410,309,208,107],\"iScore\":" + score
-            + ",\"cardType\":5},{\"cardList\":[406,305,204,103,402],\"iScore\":" + score + ",\"cardType\":6}],\"iTotalScore\":" + 6 * score + ",\"daqiangList\":" + shot + ",\"hongbolang\":false}";
+            + ",\"cardType\":5},{\"cardList\":[406,305,204,103,402],\"iScore\":" + score + ",\"cardType\":6}],\"iTotalScore\":" + 6 * score + ",\"daqiangList\":" + shot + ",\"hongbolang\":" + (sweep ? "true" : "false") + "}";
 
         [Fact]
         public void OneKeyShowsTheAnswersThreeRowsAndCancelRestoresTheHandWithItsTips()
@@ -216,8 +216,10 @@ namespace GameClient.Tests
         {
             using var game = Table();
             Server(game, 7, "{\"playerGameResList\":[{\"chairId\":0,\"winCount\":3,\"loseCount\":1,\"totalScore\":20},{\"chairId\":1,\"winCount\":1,\"loseCount\":3,\"totalScore\":-20}]}");
-            Server(game, 3, "{\"compareSeq\":[" + Compare(0, 1, "[]") + "," + Compare(1, -1, "[]") + "]}");
-            game.Frames(4);
+            Server(game, 3, "{\"compareSeq\":[" + Compare(0, 1, "[]", true) + "," + Compare(1, -1, "[]") + "]}");
+            game.Frames(4.2f);
+            Assert.Contains(game.Logs, l => l.Contains("DoHongBoLangEffect : alice"));
+            Assert.Contains(game.Logs, l => l.Contains("DoBeHongBoLangEffect : bob"));
             game.Cmd("click Poker13CardTable/mPoker13CardResult/mExitButton");
             Assert.Null(Shows(game, "Poker13CardTable/mPoker13CardResult/mWinObj"));
             Assert.Equal("text=\"alice\"", Shows(game, "Poker13CardTable/mPoker13CardResultFinish/mResultFinishItemArray/0/mNameText"));
