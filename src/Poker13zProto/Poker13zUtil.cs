@@ -36,7 +36,20 @@ namespace Poker13zProto
     }
 
     /// <summary>
-    /// Hand types, 1 to 9 in rising strength; the tip arrays are indexed by type - 1.
+    /// Values start at 1, so a zero default is not a valid show type.
+    /// </summary>
+    public enum enShowType
+    {
+        enShowType_QUEREN = 1,
+        enShowType_MINGPAI = 2,
+        enShowType_NOCHANGE = 3,
+        enShowType_MINPAIRESET = 4,
+        enShowType_WAIT = 5,
+        enShowType_MINPAIRESET_RESUME = 6,          //重排恢复
+    }
+
+    /// <summary>
+    /// Hand types, 1 to 9 in rising strength.
     /// </summary>
     public enum enCardType
     {
@@ -49,19 +62,6 @@ namespace Poker13zProto
         CT_3T_1DOUBLE = 7,
         CT_4T_SINGLE = 8,
         CT_5STRAIGHT_FLUSH = 9,
-    }
-
-    /// <summary>
-    /// Values start at 1, so a zero default is not a valid show type.
-    /// </summary>
-    public enum enShowType
-    {
-        enShowType_QUEREN = 1,
-        enShowType_MINGPAI = 2,
-        enShowType_NOCHANGE = 3,
-        enShowType_MINPAIRESET = 4,
-        enShowType_WAIT = 5,
-        enShowType_MINPAIRESET_RESUME = 6,          //重排恢复
     }
 }
 
