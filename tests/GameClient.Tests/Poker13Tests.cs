@@ -37,8 +37,8 @@ namespace GameClient.Tests
         private static string Sent(Game game, int sub, params string[] parts) =>
             game.UntilSent(parts.Select(p => p.Replace("\"", "\\\"")).Prepend("\"subcmd\":" + sub).ToArray());
 
-        private static void Deal(Game game, string filters = Pairs) =>
-            Server(game, 1, "{\"result\":true,\"chairId\":0,\"id\":\"1001\",\"cardData\":" + Hand + ",\"filterCardList\":" + filters + "}");
+        private static void Deal(Game game) =>
+            Server(game, 1, "{\"result\":true,\"chairId\":0,\"id\":\"1001\",\"cardData\":" + Hand + ",\"filterCardList\":" + Pairs + "}");
 
         private static string Shows(Game game, string path) =>
             game.Screen().Split('\n').FirstOrDefault(l => l.StartsWith(path + "  "))?.Substring(path.Length + 2);
@@ -46,8 +46,8 @@ namespace GameClient.Tests
         private static bool Selected(Game game, int button) =>
             (bool)game.TypeOf("Poker13CardItem").GetMethod("IsSetlected").Invoke(game.Component(Me + "mCards/mPokerCardButton/" + button, "Poker13CardItem"), null);
 
-        private static void Check(Game game, int dao, string lists = "") =>
-            Server(game, 5, "{\"bIsDaoShui\":false,\"curDao\":" + dao + lists + ",\"filterCardList\":[]}");
+        private static void Check(Game game, int dao) =>
+            Server(game, 5, "{\"bIsDaoShui\":false,\"curDao\":" + dao + ",\"filterCardList\":[]}");
 
         [Fact]
         public void DealShowsTheHandTheAllowedTipsAndTheOthersArranging()
@@ -249,14 +249,10 @@ namespace GameClient.Tests
         [Fact]
         public void AHorseAceFromTheCreateRuleIsShownAndGreyedInTheHand()
         {
-            Type config;
-            int ace;
-            using (var lobby = new Game(startServer: false))
-            {
-                config = lobby.TypeOf("PokerCardConfig");
-                ace = (int)config.GetMethod("GetPokerServerData").Invoke(null, new[] { Enum.Parse(lobby.TypeOf("enPokerCard"), "BLACK"), Enum.Parse(lobby.TypeOf("enPokerCard_Num"), "CARD_A") });
-            }
-            using var game = Table("{\"bHasHorse\":true,\"horseCardId\":" + ace + "}");
+            using var game = new Game();
+            int ace = (int)game.TypeOf("PokerCardConfig").GetMethod("GetPokerServerData")
+                .Invoke(null, new[] { Enum.Parse(game.TypeOf("enPokerCard"), "BLACK"), Enum.Parse(game.TypeOf("enPokerCard_Num"), "CARD_A") });
+            game.EnterRoom("1", "{\"bHasHorse\":true,\"horseCardId\":" + ace + "}");
             Assert.Contains("sprite=Poker13Card/1_black", game.Screen().Split('\n').Single(l => l.Contains("Poker13CardRoomInfo/mMaPaiImage")));
             Deal(game);
             Func<int, float> red = i => ((dynamic)game.Component(Me + "mCards/mPokerCardButton/" + i, "UnityEngine.UI.Image")).color.r;
