@@ -136,11 +136,15 @@ namespace GameClient.Tests
             return found;
         }
 
-        /// <summary>The server stand-in sends a frame; frames run until the client has read it.</summary>
+        /// <summary>The server stand-in sends a frame; once it has reached the client's socket, frames run.</summary>
         public void Push(string frame)
         {
             Server.Send(frame);
-            Thread.Sleep(50);
+            const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+            object socket = TypeOf("WebSocketImp").GetField("mWebSocket", hidden).GetValue(null);
+            var queue = (System.Collections.ICollection)socket.GetType().GetField("mMessages", hidden).GetValue(socket);
+            DateTime end = DateTime.UtcNow.AddSeconds(10);
+            while (queue.Count == 0 && DateTime.UtcNow < end) Thread.Sleep(1);
             Frames(0.2f);
         }
 
