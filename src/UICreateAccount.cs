@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ClientProto;
 
 public class UICreateAccount : MonoBehaviour
 {
@@ -66,13 +65,7 @@ public class UICreateAccount : MonoBehaviour
             return;
         }
 
-        CS_CMD_PHONE_REQ_AUTHCODE cs = new CS_CMD_PHONE_REQ_AUTHCODE();
-        cs.cmd = (int)ClientProto.command.CMD_PHONE_REQ_AUTHCODE;
-        cs.body = new CS_CMD_PHONE_REQ_AUTHCODE_body();
-        cs.body.countryCode = GameConfig.COUNTRY_CODE;
-        cs.body.phoneNum = mNuberInputField.text;
-        string send = JsonUtility.ToJson(cs);
-        NetworkManager.Send(send, false);
+        UIRequestPassword.SendAuthCodeReq(mNuberInputField.text);
     }
 
     private void HandleNextButtonEvent()

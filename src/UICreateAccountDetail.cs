@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ClientProto;
 
 public class UICreateAccountDetail : MonoBehaviour
 {
@@ -79,18 +78,7 @@ public class UICreateAccountDetail : MonoBehaviour
             return;
         }
 
-        CS_CMD_PHONE_AUTH cs = new CS_CMD_PHONE_AUTH();
-        cs.cmd = (int)ClientProto.command.CMD_PHONE_AUTH;
-        cs.body = new CS_CMD_PHONE_AUTH_body();
-        cs.body.countryCode = GameConfig.COUNTRY_CODE;
-        cs.body.authCode = mCodeInputField.text;
-        cs.body.nickName = mNickNameInputField.text;
-        cs.body.phoneNum = mNumber;
-
-        PlayerPrefs.SetString("_ACCOUNT_PASSWORD_", mPasswordInputField.text);
-        cs.body.passwd = mPasswordInputField.text;
-        string send = JsonUtility.ToJson(cs);
-        NetworkManager.Send(send, false);
+        UIRequestPassword.SendPhoneAuth(mCodeInputField.text, mNickNameInputField.text, mNumber, mPasswordInputField.text);
     }
 
     private void HandleReturnEvent()

@@ -88,27 +88,40 @@ public class UIRequestPassword : MonoBehaviour
             return;
         }
 
+        SendPhoneAuth(mCodeInputField.text, string.Empty, mNuberInputField.text, mPasswordInputField.text);
+    }
+
+    /// <summary>
+    /// The phone sign-up sends the same request, with a nickname.
+    /// </summary>
+    public static void SendPhoneAuth(string strCode, string strNickName, string strNumber, string strPassword)
+    {
         CS_CMD_PHONE_AUTH cs = new CS_CMD_PHONE_AUTH();
         cs.cmd = (int)ClientProto.command.CMD_PHONE_AUTH;
         cs.body = new CS_CMD_PHONE_AUTH_body();
         cs.body.countryCode = GameConfig.COUNTRY_CODE;
-        cs.body.authCode = mCodeInputField.text;
-        cs.body.nickName = string.Empty;
-        cs.body.phoneNum = mNuberInputField.text;
+        cs.body.authCode = strCode;
+        cs.body.nickName = strNickName;
+        cs.body.phoneNum = strNumber;
 
-        PlayerPrefs.SetString("_ACCOUNT_PASSWORD_", mPasswordInputField.text);
-        cs.body.passwd = mPasswordInputField.text;
+        PlayerPrefs.SetString("_ACCOUNT_PASSWORD_", strPassword);
+        cs.body.passwd = strPassword;
         string send = JsonUtility.ToJson(cs);
         NetworkManager.Send(send, false);
     }
 
     private void HandleGetEvent()
     {
+        SendAuthCodeReq(mNuberInputField.text);
+    }
+
+    public static void SendAuthCodeReq(string strNumber)
+    {
         CS_CMD_PHONE_REQ_AUTHCODE cs = new CS_CMD_PHONE_REQ_AUTHCODE();
         cs.cmd = (int)ClientProto.command.CMD_PHONE_REQ_AUTHCODE;
         cs.body = new CS_CMD_PHONE_REQ_AUTHCODE_body();
         cs.body.countryCode = GameConfig.COUNTRY_CODE;
-        cs.body.phoneNum = mNuberInputField.text;
+        cs.body.phoneNum = strNumber;
         string send = JsonUtility.ToJson(cs);
         NetworkManager.Send(send, false);
     }
