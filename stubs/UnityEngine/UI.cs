@@ -23,6 +23,7 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public Sprite sprite;
+        public float fillAmount = 1f;
         protected internal override string ScreenInfo() => sprite != null ? "sprite=" + sprite.name : null;
     }
 
