@@ -43,9 +43,6 @@ public class UITableQuit : MonoBehaviour
     [SerializeField]
     private Button mRefuseButton;
 
-    // chooseState: 0 not chosen yet, 1 agreed, 2 refused.
-    private static readonly string[] s_ChooseNames = { "...", "agree", "refuse" };
-
     void OnEnable()
     {
         mLeaveButton.onClick.AddListener(HandleLeaveEvent);
@@ -82,9 +79,10 @@ public class UITableQuit : MonoBehaviour
         for (int i = 0; i < body.chooseList.Length; i++)
         {
             ClientProto.LeaveChoose choose = body.chooseList[i];
-            int iState = choose.chooseState >= 0 && choose.chooseState < s_ChooseNames.Length ? choose.chooseState : 0;
-            strChoose += lobby.GetUserNameByUserID(choose.userid) + ": " + s_ChooseNames[iState] + "\n";
-            if (choose.userid == strMyID && iState != 0)
+            ClientProto.enChoose eState = (ClientProto.enChoose)choose.chooseState;
+            bool bAnswered = eState == ClientProto.enChoose.enChoose_Agree || eState == ClientProto.enChoose.enChoose_Refuse;
+            strChoose += lobby.GetUserNameByUserID(choose.userid) + ": " + (bAnswered ? (eState == ClientProto.enChoose.enChoose_Agree ? "agree" : "refuse") : "...") + "\n";
+            if (choose.userid == strMyID && bAnswered)
             {
                 bChosen = true;
             }

@@ -133,7 +133,7 @@ namespace GameClient.Tests
             game.Cmd("click " + Quit + "mMasterRoot/mCloseButton");
             Assert.Null(game.Find(Quit));
 
-            game.Push("{\"cmd\":17,\"body\":{\"chooseList\":[{\"userid\":\"1002\",\"chooseState\":1},{\"userid\":\"1001\",\"chooseState\":0}],\"remaindSec\":30,\"applyUserId\":\"1002\"}}");
+            game.Push("{\"cmd\":17,\"body\":{\"chooseList\":[{\"userid\":\"1002\",\"chooseState\":1},{\"userid\":\"1001\",\"chooseState\":3}],\"remaindSec\":30,\"applyUserId\":\"1002\"}}");
             string screen = game.Screen();
             Assert.Contains("mApplyText  text=\"bob\"", screen);
             Assert.Contains("bob: agree\nalice: ...", screen);
