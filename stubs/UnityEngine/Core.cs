@@ -27,11 +27,8 @@ namespace UnityEngine
         public override string ToString() => name;
         public static T Instantiate<T>(T original) where T : Object => (T)Runtime.Clone(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Runtime.Clone(original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Runtime.Clone(original, parent);
         public static Object Instantiate(Object original) => Runtime.Clone(original, null);
-        public static void Destroy(Object obj) => Destroy(obj, 0);
-        public static void Destroy(Object obj, float t) { if (obj) Runtime.destroys.Add((obj, Time.time + t)); }
-        public static void DestroyImmediate(Object obj) => Runtime.Kill(obj);
+        public static void Destroy(Object obj) { if (obj) Runtime.destroys.Add((obj, Time.time)); }
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.go;
@@ -102,8 +99,6 @@ namespace UnityEngine
         }
         public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type type) => Get(type);
-        public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>() => Find<T>(false, true, true).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Find<T>(includeInactive, true);
         public T[] GetComponentsInParent<T>(bool includeInactive = false) => Find<T>(includeInactive, false);
         public void SendMessage(string methodName) => Runtime.SendMessage(this, methodName, null, false);
@@ -126,8 +121,6 @@ namespace UnityEngine
         public Transform transform => go?.tr;
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T[] GetComponentsInParent<T>(bool includeInactive = false) => go.GetComponentsInParent<T>(includeInactive);
         public void SendMessage(string methodName) => go.SendMessage(methodName);
@@ -169,22 +162,15 @@ namespace UnityEngine
             Runtime.Step(co);
             return co;
         }
-        public void StopCoroutine(Coroutine routine) => Runtime.Stop(c => c == routine);
-        public void StopCoroutine(IEnumerator routine) => Runtime.Stop(c => c.owner == this && c.stack.Count > 0 && c.stack.Last() == routine);
         public void StopAllCoroutines() => Runtime.Stop(c => c.owner == this);
         public void Invoke(string methodName, float time) => Runtime.invokes.Add(new Runtime.Inv { mb = this, name = methodName, due = Time.time + time });
-        public void CancelInvoke() => Runtime.invokes.RemoveAll(i => i.mb == (object)this);
-        public void CancelInvoke(string methodName) => Runtime.invokes.RemoveAll(i => i.mb == (object)this && i.name == methodName);
-        public bool IsInvoking(string methodName) => Runtime.invokes.Exists(i => i.mb == (object)this && i.name == methodName);
-        public static void print(object message) => Engine.Log(message?.ToString() ?? "Null");
     }
 
     public class Transform : Component, IEnumerable
     {
         internal Transform p;
         internal readonly List<Transform> kids = new List<Transform>();
-        internal Vector3 lp, ls = Vector3.one, le;
-        internal Quaternion lr = Quaternion.identity;
+        internal Vector3 lp, ls = Vector3.one;
         internal List<Transform> Siblings => p?.kids ?? Runtime.roots;
         internal Transform Root => p is null ? this : p.Root;
         internal void Attach(Transform np)
@@ -212,16 +198,9 @@ namespace UnityEngine
             Attach(parent);
             Runtime.Sync(go);
         }
-        public void SetAsLastSibling() { var l = Siblings; l.Remove(this); l.Add(this); }
-        public void SetAsFirstSibling() { var l = Siblings; l.Remove(this); l.Insert(0, this); }
-        public int GetSiblingIndex() => Siblings.IndexOf(this);
         public Vector3 position { get => p is null ? lp : p.position + lp; set => lp = p is null ? value : value - p.position; }
         public Vector3 localPosition { get => lp; set => lp = value; }
         public Vector3 localScale { get => ls; set => ls = value; }
-        public Vector3 eulerAngles { get => le; set => le = value; }
-        public Vector3 localEulerAngles { get => le; set => le = value; }
-        public Quaternion rotation { get => lr; set => lr = value; }
-        public Quaternion localRotation { get => lr; set => lr = value; }
         public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
     }
 
@@ -233,7 +212,6 @@ namespace UnityEngine
         public Vector2 pivot { get => pv; set => pv = value; }
         public Vector2 anchorMin { get => amin; set => amin = value; }
         public Vector2 anchorMax { get => amax; set => amax = value; }
-        public Rect rect => new Rect(-sd.x * pv.x, -sd.y * pv.y, sd.x, sd.y);
     }
 
     public class YieldInstruction { }
@@ -268,11 +246,8 @@ namespace UnityEngine
     public static class Application
     {
         public static string persistentDataPath => Engine.PersistentDataPath;
-        public static bool isPlaying => true;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
     }
 
-    public enum RuntimePlatform { Android = 11, IPhonePlayer = 8, WindowsPlayer = 2 }
 
     /// <summary>
     /// What the Unity player does around the project's code: runs frames, loads scenes, delivers touches.
@@ -349,13 +324,6 @@ namespace UnityEngine
             }
             foreach (var r in Runtime.roots.ToArray()) Walk(r, r.go.name);
             return sb.ToString();
-        }
-        // Makes a root object from the scene/prefab lists' node type names: used to create Boot as the first scene would.
-        public static GameObject CreateRoot(string name, params Type[] components)
-        {
-            var go = SceneLists.Root(name, components);
-            Runtime.Sync(go);
-            return go;
         }
     }
 }

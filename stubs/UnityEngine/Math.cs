@@ -36,13 +36,6 @@ namespace UnityEngine
         public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
     }
 
-    public struct Quaternion
-    {
-        public float x, y, z, w;
-        public static Quaternion identity => new Quaternion { w = 1 };
-        public static Quaternion Euler(float x, float y, float z) => identity;
-    }
-
     public struct Color
     {
         public float r, g, b, a;

@@ -200,7 +200,7 @@ namespace UnityEngine
         {
             var g = new GameObject(src.name) { self = src.self };
             RectTransform s = src.tr, d = g.tr;
-            (d.lp, d.ls, d.le, d.lr, d.sd, d.pv, d.amin, d.amax) = (s.lp, s.ls, s.le, s.lr, s.sd, s.pv, s.amin, s.amax);
+            (d.lp, d.ls, d.sd, d.pv, d.amin, d.amax) = (s.lp, s.ls, s.sd, s.pv, s.amin, s.amax);
             map[src] = g;
             map[s] = d;
             foreach (var c in src.comps)

@@ -67,16 +67,6 @@ namespace UnityEngine
             return go;
         }
 
-        internal static GameObject Root(string name, Type[] components)
-        {
-            var ctx = new Ctx();
-            var go = new GameObject(name);
-            foreach (var t in components) go.AddRaw(t);
-            ctx.roots.Add(go);
-            FillBlanks(go, new HashSet<(object, string)>(), ctx, 0);
-            return go;
-        }
-
         private static GameObject Make(JsonElement n, string name, Transform parent, Type need, Ctx ctx, int depth)
         {
             bool node = n.ValueKind == JsonValueKind.Object;
