@@ -62,6 +62,11 @@ public class Boot : LMMonoSingleton<Boot> {
 
             Debug.Log("Connected Success");
         }
+        else if (CStateMachine.GetCurrentState().Equals("CStateLogin"))
+        {
+            // A retry on login that failed retries again.
+            HandleNetworkClosedEvent("Connect Failed");
+        }
     }
     private void HandleNetworkClosedEvent(string strErrMsg)
     {

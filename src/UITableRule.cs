@@ -231,7 +231,7 @@ public class UITableRule : MonoBehaviour
 
     void HandleBackLoginEvent()
     {
-        CStateMachine.ChangeState("CStateLogin", false);
+        CStateMachine.ChangeState("CStateLogo", false);
     }
 
     void HandleBackEvent()

@@ -85,8 +85,9 @@ namespace GameClient.Tests
             game.UntilScreen("scene: Login");
             List<object> offline = game.Subscribe(144);
             game.Server.Stop();
-            game.StartServer();
             game.Until(() => offline.Any(a => (bool)Game.Get(a, "bOffLine")), "the offline event");
+            game.Until(() => game.Logs.Count(l => l.StartsWith("Connected Failed")) >= 2, "the first retry to fail");
+            game.StartServer();
             game.Until(() => game.Server.ClientCount == 1, "the reconnection");
         }
     }

@@ -162,14 +162,16 @@ namespace GameClient.Tests
         }
 
         [Fact]
-        public void OfflineShowsTheRetryThatGoesToLogin()
+        public void OfflineShowsTheRetryThatConnectsAgainAndGoesToLogin()
         {
             using var game = new Game();
             game.EnterRoom("1");
             Assert.Null(game.Find("UITableRule/mObj"));
             game.Server.Stop();
             game.Until(() => game.Find("UITableRule/mObj") != null, "the offline object");
+            game.StartServer();
             game.Cmd("click UITableRule/mObj/mReTryButton");
+            game.Until(() => game.Server.ClientCount == 1, "the reconnection");
             game.UntilScreen("scene: Login");
         }
     }
