@@ -268,11 +268,6 @@ public class UILogin : MonoBehaviour
 		Debug.Log("GetAccessToken**************appid:" + GameConfig.CONFIG_APPID);
 		WWW req = new WWW(strUrl);
 		yield return req;
-		if (!string.IsNullOrEmpty(req.error))
-		{
-			Debug.LogError("GetAccessToken error:" + req.error);
-			yield break;
-		}
 		Debug.Log(req.text);
 		try
 		{

@@ -1,4 +1,5 @@
 // Stand-in for Unity's WWW: fetches the URL with HttpClient in the background; on failure sets error.
+// A request for the WeChat sign-in service is answered by its stand-in (WeChatSignIn) instead.
 using System;
 using System.Net.Http;
 using System.Text;
@@ -12,7 +13,12 @@ namespace UnityEngine
         private volatile bool mDone;
         private byte[] mBytes = Array.Empty<byte>();
 
-        public WWW(string url) { Task.Run(() => Fetch(url)); }
+        public WWW(string url)
+        {
+            byte[] answer = WeChatSignIn.Answer(url);
+            if (answer != null) { mBytes = answer; mDone = true; }
+            else Task.Run(() => Fetch(url));
+        }
 
         private async Task Fetch(string url)
         {

@@ -185,13 +185,11 @@ namespace GameClient.Tests
         }
 
         [Fact]
-        public void WeChatAnswerWithoutNetworkLogsTheFailureAndSendsNothing()
+        public void WeChatAnswerGetsTheTokenAndSendsItOnTheWeChatChannel()
         {
             using var game = Start();
             game.Cmd("send UILogin OnWxAuthCallback x,CODE7");
-            game.UntilLog("GetAccessToken error:", 20);
-            game.Frames(0.3f);
-            Assert.Equal(0, Sent(game, LoginCmd));
+            game.UntilSent(LoginCmd, "\"openid\":\"openid-CODE7\"", "\"accesstoken\":\"token-CODE7\"", "\"channel\":0");
         }
 
         [Fact]
