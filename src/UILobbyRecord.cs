@@ -83,8 +83,7 @@ public class UILobbyRecord : MonoBehaviour
             //设定RuleSelect的显示
             if (mUILobbyRecordRuleSelect != null)
             {
-                // A tab only for the games that have a record panel.
-                mUILobbyRecordRuleSelect.SetDisplay(info.mGameList.FindAll(g => LoadRecordRule(g.gameid) != null));
+                mUILobbyRecordRuleSelect.SetDisplay(info.mGameList);
             }
 
             //先把Record root父节点下所有子节点删掉
