@@ -19,11 +19,12 @@ public class PlayerHost
         mFixedStep = fixedStep;
     }
 
-    public void Start()
+    // firstScene: Boot, as the first scene of the build; another for a scene of its own (e.g. UGUIDemo).
+    public void Start(string firstScene)
     {
         // The program's own assembly, whose types the scene lists name.
         GC.KeepAlive(typeof(Boot));
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Boot");
+        UnityEngine.SceneManagement.SceneManager.LoadScene(firstScene);
     }
 
     private DateTime mLastFrame = DateTime.UtcNow;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity player's start: `Player [--prefs DIR]`; one command a line on standard input.
+// Stand-in for the Unity player's start: `Player [--prefs DIR] [--scene NAME]`; one command a line on standard input.
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
@@ -7,9 +7,11 @@ public static class Program
 {
     public static int Main(string[] args)
     {
+        string firstScene = "Boot";
         for (int i = 0; i + 1 < args.Length; ++i)
         {
             if (args[i] == "--prefs") UnityEngine.Engine.PersistentDataPath = args[i + 1];
+            if (args[i] == "--scene") firstScene = args[i + 1];
         }
         ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
         Thread reader = new Thread(() =>
@@ -22,7 +24,7 @@ public static class Program
         reader.Start();
 
         PlayerHost host = new PlayerHost(false);
-        host.Start();
+        host.Start(firstScene);
         while (!host.Quit)
         {
             host.Run(PlayerHost.FrameTime);

@@ -311,7 +311,8 @@ namespace UnityEngine
                 if (c is EventSystems.IPointerClickHandler h && (c is not Behaviour b || b.on) && !c.destroyed)
                     Runtime.Guard(() => h.OnPointerClick(new EventSystems.PointerEventData { pointerPress = target }));
         }
-        // The loaded scene's name, then its active objects with what they show (texts, inputs, sprites, toggles).
+        // The loaded scene's name, then its active objects with what they show (texts, inputs, sprites, toggles);
+        // the second and later of same-named siblings as "Name[1]", "Name[2]"…, as a path names them.
         public static string DescribeScreen()
         {
             var sb = new StringBuilder("scene: " + SceneManagement.SceneManager.GetActiveScene().name);
@@ -320,9 +321,10 @@ namespace UnityEngine
                 if (!t.go.activeInHierarchy) return;
                 var info = string.Join("  ", t.go.comps.Where(c => c is not Behaviour b || b.on).Select(c => c.ScreenInfo()).Where(s => s != null));
                 if (info.Length > 0) sb.Append('\n').Append(path).Append("  ").Append(info);
-                foreach (var k in t.kids.ToArray()) Walk(k, path + "/" + k.go.name);
+                foreach (var k in t.kids.ToArray()) Walk(k, path + "/" + Label(k));
             }
-            foreach (var r in Runtime.roots.ToArray()) Walk(r, r.go.name);
+            string Label(Transform t) => Runtime.Index(t) is int i && i > 0 ? t.go.name + "[" + i + "]" : t.go.name;
+            foreach (var r in Runtime.roots.ToArray()) Walk(r, Label(r));
             return sb.ToString();
         }
     }

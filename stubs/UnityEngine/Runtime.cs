@@ -167,14 +167,25 @@ namespace UnityEngine
         internal static Transform FindPath(Transform t, string[] segs, bool rooted)
         {
             if (!t.go.activeInHierarchy) return null;
-            var x = t.go.name == segs[0] ? t : null;
+            var x = Is(t, segs[0]) ? t : null;
             for (int i = 1; i < segs.Length && x is not null; i++)
-                x = x.kids.Find(k => k.go.name == segs[i] && k.go.activeInHierarchy);
+                x = x.kids.Find(k => Is(k, segs[i]) && k.go.activeInHierarchy);
             if (x is not null || rooted) return x;
             foreach (var k in t.kids.ToArray())
                 if (FindPath(k, segs, false) is Transform f) return f;
             return null;
         }
+
+        // A path segment: a name, or "Name[n]", the n-th (from 0) of the active siblings so named.
+        private static bool Is(Transform t, string seg)
+        {
+            int open = seg.LastIndexOf('[');
+            if (open <= 0 || !seg.EndsWith("]") || !int.TryParse(seg[(open + 1)..^1], out int n)) return t.go.name == seg;
+            return t.go.name == seg[..open] && Index(t) == n;
+        }
+
+        // The place of an active object among its active siblings of the same name.
+        internal static int Index(Transform t) => t.Siblings.FindAll(k => k.go.name == t.go.name && k.go.activeInHierarchy).IndexOf(t);
 
         // Instantiate: clones the hierarchy, copies fields, points references inside it at the clones.
         internal static Object Clone(Object original, Transform parent)

@@ -31,7 +31,7 @@ namespace GameClient.Tests
         private readonly object mHost;
         private readonly Type mEngine;
 
-        public Game(string prefsDir = null, bool startServer = true, int port = Port)
+        public Game(string prefsDir = null, bool startServer = true, int port = Port, string firstScene = "Boot")
         {
             Environment.SetEnvironmentVariable("GAME_SERVER_HOST", Host);
             PrefsDir = prefsDir ?? Directory.CreateTempSubdirectory("prefs").FullName;
@@ -43,7 +43,7 @@ namespace GameClient.Tests
             mEngine.GetProperty("Output").SetValue(null, TextWriter.Null);
             mHost = Activator.CreateInstance(player.GetType("PlayerHost"), new object[] { true });
             if (startServer) StartServer(port);
-            Call("Start");
+            Call("Start", firstScene);
         }
 
         public void StartServer(int port = Port)

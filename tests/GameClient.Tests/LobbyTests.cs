@@ -18,15 +18,6 @@ namespace GameClient.Tests
 
         private static bool Shown(Game game, string path) => game.Find(path) != null;
 
-        // A click on the INDEX-th child of PARENT (or on CHILD under it): the lists' clones share one name.
-        private static void ClickChild(Game game, string parent, int index, string child = null)
-        {
-            object tr = Game.Get(game.Find(parent), "transform");
-            object kid = tr.GetType().GetMethod("GetChild").Invoke(tr, new object[] { index });
-            if (child != null) kid = kid.GetType().GetMethod("Find").Invoke(kid, new object[] { child });
-            game.TypeOf("UnityEngine.Engine").GetMethod("Click").Invoke(null, new[] { Game.Get(kid, "gameObject") });
-        }
-
         private static string State(Game game) => (string)game.TypeOf("com.CalriTia.StateMachine.CStateMachine").GetMethod("GetCurrentState").Invoke(null, null);
 
         [Fact]
@@ -143,8 +134,9 @@ namespace GameClient.Tests
             Assert.Contains(row + "mPlayerScoreText/1  text=\"-5\"", screen);
             Assert.False(Shown(game, row + "mPlayerNameText/2"));
 
-            Assert.Equal(2, game.Screen().Split('\n').Count(l => l.Contains("mUILobbyRecordRuleSelect/mRootObj/RuleItem(Clone)/mGameNameText")));
-            ClickChild(game, "UILobby/mLobbyRecord/mUILobbyRecordRuleSelect/mRootObj", 1, "mButton");
+            const string tabs = "UILobby/mLobbyRecord/mUILobbyRecordRuleSelect/mRootObj/";
+            Assert.Contains(tabs + "RuleItem(Clone)[2]/mGameNameText", game.Screen());
+            game.Cmd("click " + tabs + "RuleItem(Clone)[1]/mButton");
             game.UntilSent("\"cmd\":7", "\"gameid\":2");
             Assert.True(Shown(game, "UILobby/mLobbyRecord/mRuleRoot/Record_2(Clone)"));
             Assert.False(Shown(game, "UILobby/mLobbyRecord/mRuleRoot/Record_1(Clone)"));
@@ -186,7 +178,7 @@ namespace GameClient.Tests
             game.Cmd("click UILobby/mAboutButton");
             const string root = "UILobby/mLobbyAbout/mRoot/";
             Assert.Contains(root + "AboutRuleContent_1(Clone)/mContentText  text=\"十三张：", game.Screen());
-            ClickChild(game, "UILobby/mLobbyAbout/mLobbyAboutRuleList/mRoot", 1);
+            game.Cmd("click UILobby/mLobbyAbout/mLobbyAboutRuleList/mRoot/AboutRuleItem(Clone)[1]");
             Assert.Contains(root + "AboutRuleContent_2(Clone)/mContentText  text=\"麻将：", game.Screen());
             Assert.False(Shown(game, root + "AboutRuleContent_1(Clone)"));
         }

@@ -58,8 +58,7 @@ namespace GameClient.Tests
         [Fact]
         public void DemoGridLogsOneLinePerCell()
         {
-            using var game = new Game(startServer: false);
-            game.Load("UnityEngine").GetType("UnityEngine.SceneManagement.SceneManager").GetMethod("LoadSceneAsync").Invoke(null, new object[] { "UGUIDemo" });
+            using var game = new Game(startServer: false, firstScene: "UGUIDemo");
             game.Frames(0.2f);
             Assert.StartsWith("scene: UGUIDemo", game.Screen());
             Assert.Equal(Enumerable.Range(0, 10).Select(i => "HandleSetCellEvent :" + i), game.Logs.Where(l => l.StartsWith("HandleSetCellEvent")));
