@@ -18,7 +18,7 @@ namespace UnityEngine
             if (string.IsNullOrWhiteSpace(json)) return default;
             using JsonDocument doc = JsonDocument.Parse(json);
             if (doc.RootElement.ValueKind != JsonValueKind.Object) throw new ArgumentException("JSON must represent an object type.");
-            return (T)Populate(New(typeof(T)), doc.RootElement);
+            return (T)Populate(New(typeof(T)), doc.RootElement, 0);
         }
 
         public static string ToJson(object obj)
@@ -52,26 +52,32 @@ namespace UnityEngine
 
         private static object New(Type t) => Activator.CreateInstance(t, true);
 
-        // What a field missing from the text (or given a value of another kind) holds: nested objects and lists are never null.
-        private static object Empty(Type t, object old)
+        // Nesting deeper than Unity's serialization depth limit is left unfilled.
+        private const int MaxDepth = 10;
+        private static readonly JsonElement sNoFields = JsonDocument.Parse("{}").RootElement;
+
+        // What a field missing from the text (or given a value of another kind) holds: nested objects and lists are
+        // never null, and a nested object is filled as an empty one.
+        private static object Empty(Type t, object old, int depth)
         {
             if (old != null) return old;
             if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
-            if (ElementType(t) != null || IsObject(t)) return New(t);
+            if (ElementType(t) != null) return New(t);
+            if (IsObject(t)) return depth < MaxDepth ? Populate(New(t), sNoFields, depth + 1) : New(t);
             return null;
         }
 
-        private static object Populate(object obj, JsonElement e)
+        private static object Populate(object obj, JsonElement e, int depth)
         {
             foreach (FieldInfo f in Fields(obj.GetType()))
             {
                 object old = f.GetValue(obj);
-                f.SetValue(obj, e.TryGetProperty(f.Name, out JsonElement v) ? Read(v, f.FieldType, old) : Empty(f.FieldType, old));
+                f.SetValue(obj, e.TryGetProperty(f.Name, out JsonElement v) ? Read(v, f.FieldType, old, depth) : Empty(f.FieldType, old, depth));
             }
             return obj;
         }
 
-        private static object Read(JsonElement e, Type t, object old)
+        private static object Read(JsonElement e, Type t, object old, int depth)
         {
             JsonValueKind k = e.ValueKind;
             if (t == typeof(string))
@@ -92,14 +98,14 @@ namespace UnityEngine
             {
                 var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(elem));
                 object none = elem.IsValueType ? Activator.CreateInstance(elem) : null;
-                foreach (JsonElement item in e.EnumerateArray()) list.Add(Read(item, elem, none));
+                foreach (JsonElement item in e.EnumerateArray()) list.Add(Read(item, elem, none, depth));
                 if (!t.IsArray) return list;
                 Array array = Array.CreateInstance(elem, list.Count);
                 list.CopyTo(array, 0);
                 return array;
             }
-            if (elem == null && k == JsonValueKind.Object && IsObject(t)) return Populate(New(t), e);
-            return Empty(t, old);
+            if (elem == null && k == JsonValueKind.Object && IsObject(t)) return Populate(New(t), e, depth + 1);
+            return Empty(t, old, depth);
         }
 
         private static void WriteObject(Utf8JsonWriter w, object obj)

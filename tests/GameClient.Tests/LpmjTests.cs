@@ -250,6 +250,8 @@ namespace GameClient.Tests
         public void SceneRestoreSetsScoresWhenFreeAndTheWholeTableInPlay()
         {
             using var game = Table();
+            Send(game, 8, "{\"isInGame\":false}");
+            Assert.DoesNotContain(game.Logs, l => l.StartsWith("NullReferenceException"));
             Send(game, 8, "{\"isInGame\":false,\"statusFree\":{\"scoreList\":[{\"chair\":0,\"score\":30},{\"chair\":1,\"score\":-30}]}}");
             Assert.Contains(P2 + "mScore  text=\"-30\"", game.Screen());
             Assert.Null(game.Find(P0 + "mHandCardRoot"));
