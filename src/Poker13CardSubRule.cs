@@ -36,6 +36,25 @@ public class Poker13CardSubRule : TableSubRule {
         return "1";
     }
 
+    public override InvalieMessage MakeInviteMsg() {
+        InvalieMessage res = new InvalieMessage();
+
+        var currRoomDetail = LobbyManager.GetInstance().GetRoomDetail();
+        // With no room detail, an empty invitation is returned with all fields unset.
+        if (currRoomDetail == null) {
+            return res;
+        }
+
+        res.title = "十三张约战";
+        res.desc = "十三张约战，房间ID:" + currRoomDetail.roomid + "," + currRoomDetail.playercount +
+        "人局,局数:" + currRoomDetail.gamecount + ",一起来玩吧!";
+        res.url = "https://download.example/app";
+        res.shareTitle = "十三张：经典玩法,乐在其中";
+        res.shareDesc = "快跟我一起玩经典十三张吧！";
+
+        return res;
+    }
+
     /// <summary>
     /// Table calls this on CStateHome and on its own Release; the command list must match Init one
     /// for one.

@@ -93,14 +93,16 @@ namespace GameClient.Tests
             Assert.Null(game.Find("UITableRule/mTableSetting"));
         }
 
-        [Fact]
-        public void InviteSharesTheSubRulesInvitationUntilTheGameBegins()
+        [Theory]
+        [InlineData("3", "https://fir.im/APP_ID")]
+        [InlineData("1", "https://download.example/app")]
+        public void InviteSharesTheSubRulesInvitationUntilTheGameBegins(string gameid, string url)
         {
             using var game = new Game();
-            game.EnterRoom("3");
+            game.EnterRoom(gameid);
             game.Cmd("click UITableRule/mInviteButton");
             game.UntilLog("ShareMessage(");
-            Assert.Contains(game.Logs, l => l.StartsWith("java: ") && l.Contains("房间ID:123456,4人局,局数:8") && l.Contains("https://fir.im/APP_ID"));
+            Assert.Contains(game.Logs, l => l.StartsWith("java: ") && l.Contains("房间ID:123456,4人局,局数:8") && l.Contains(url));
             Raise(game, 108);
             Assert.Null(game.Find("UITableRule/mInviteButton"));
         }
