@@ -18,17 +18,28 @@ public class UITableRoomInfo : MonoBehaviour
     void OnEnable()
     {
         LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_COMMON_UPDATESCENE, HandleUpdateSceneEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().SubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_UPDATE_SCENE_INFO, HandleUpdateSceneInfoEvent);
     }
 
     void OnDisable()
     {
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_COMMON_UPDATESCENE, HandleUpdateSceneEvent);
+        if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
+        {
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_COMMON_UPDATESCENE, HandleUpdateSceneEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnSubscribeEvent((int)GlobalEventDef.EVENT_GLOBAL_UPDATE_SCENE_INFO, HandleUpdateSceneInfoEvent);
+        }
     }
 
     private void HandleUpdateSceneEvent(int iEventID, System.Object args)
     {
         EventArgs_CommonUpdateScene scene = (EventArgs_CommonUpdateScene)args;
         ResetRounds(scene.iCurTurn, scene.iTotalGameCount);
+    }
+
+    private void HandleUpdateSceneInfoEvent(int iEventID, System.Object args)
+    {
+        EventArgs_UpdateSceneInfo scene = (EventArgs_UpdateSceneInfo)args;
+        ResetRounds(scene.mSceneInfo.body.iCurTurn, LMMonoSingleton<LobbyManager>.GetInstance().GetRoomDetail().gamecount);
     }
 
     public void SetDisplay()

@@ -237,6 +237,7 @@ namespace GameClient.Tests
             using var game = Table();
             Server(game, 8, "{\"iCurTurn\":2,\"memeberList\":[{\"iCharId\":0,\"iScore\":5},{\"iCharId\":1,\"iScore\":-5}]}");
             Assert.Equal("text=\"道数: -5\"", Shows(game, Bob + "mPoker13CardPlayerHead/mPlayerScoreText"));
+            Assert.Equal("text=\"2/8\"", Shows(game, "UITableRule/mTableRoomInfo/mRoundsText"));
             Push(game, "{\"cmd\":9,\"body\":{\"result\":true,\"roominfo\":{\"roomid\":\"123456\",\"ownerid\":\"1001\",\"gameid\":\"1\",\"playercount\":4,\"gamecount\":8,\"memberlist\":["
                 + "{\"id\":\"1001\",\"name\":\"alice\",\"chair\":0},{\"id\":\"1002\",\"name\":\"bob\",\"chair\":1},{\"id\":\"1003\",\"name\":\"carol\",\"chair\":2,\"bReady\":true}]}}}", 107);
             Assert.Equal("text=\"carol\"", Shows(game, "Poker13CardTable/mPoker13CardPlayerArray/2/mPoker13CardPlayerHead/mPlayerNameText"));
