@@ -208,9 +208,15 @@ public class TeenPattiPlayer : MonoBehaviour
         ShowSideShow(false);
     }
 
+    /// <summary>
+    /// A seat whose faces are already shown (a forced see while the chips fly) keeps them shown.
+    /// </summary>
     public void ProcessUnOpenPoker()
     {
-        mUnOpenPoker.PlayUnOpenPokerAnimation();
+        if (!mOpenCardArray[0].gameObject.activeSelf)
+        {
+            mUnOpenPoker.PlayUnOpenPokerAnimation();
+        }
     }
 
     public void SetOpenCardList(int[] iCardList)

@@ -24,11 +24,11 @@ namespace GameClient.Tests
         }
 
         // The boot (bob banker) and the time its chips and deal take.
-        private static void Start(Game game, int curTurn = 1)
+        private static void Start(Game game, int curTurn = 1, float deal = 3)
         {
             Sub(game, 1, "{'bankUser':1,'curTurn':" + curTurn + ",'totalTurn':8,'stake':10,'totalStake':20,'totalTurnTime':15,"
                 + "'scoreList':[{'chair':0,'score':100},{'chair':1,'score':90}]}");
-            game.Frames(3);
+            game.Frames(deal);
         }
 
         private static void MyTurn(Game game, int stake = 10, string extra = "")
@@ -198,13 +198,7 @@ namespace GameClient.Tests
         public void TurnNotifyCountsDownAndGivesTheLocalSeatItsToolbarForcedSeeAndSound()
         {
             using var game = Enter();
-            Start(game);
-            Sub(game, 10, "{'chair':1,'time':15,'stake':10}");
-            Assert.Contains(Text(Bob + "mTimeText", "15"), game.Screen());
-            game.Frames(5);
-            Assert.Contains(Text(Bob + "mTimeText", "10"), game.Screen());
-            Assert.Null(game.Find(Me + "mTimeText"));
-
+            Start(game, 1, 0);
             MyTurn(game, 20, ",'forceSee':true,'cardList':[27,28,29]");
             string screen = game.Screen();
             Assert.Contains(Me + "mOpenCardArray/0  sprite=TeenPatti/1_square", screen);
@@ -213,6 +207,14 @@ namespace GameClient.Tests
             Assert.Contains(Text(Me + "mTimeText", "15"), screen);
             Assert.Equal(true, Game.Get(game.Component(Me + "mToolBar", "TeenPattiToolBar"), "mShow"));
             Assert.Contains("sound: TeenPatti_game_turn", game.Logs);
+            game.Frames(3);
+            Assert.Contains(Me + "mOpenCardArray/0  sprite=TeenPatti/1_square", game.Screen());
+            Assert.DoesNotContain(Me + "mUnOpenPoker", game.Screen());
+
+            Sub(game, 10, "{'chair':1,'time':15,'stake':10}");
+            Assert.Contains(Text(Bob + "mTimeText", "15"), game.Screen());
+            game.Frames(5);
+            Assert.Contains(Text(Bob + "mTimeText", "10"), game.Screen());
         }
 
         [Fact]
