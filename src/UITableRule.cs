@@ -193,7 +193,7 @@ public class UITableRule : MonoBehaviour
     {
         if(roomDiss.body.result)
         {
-            if (mTable != null) mTable.Clear();
+            mTable.Clear();
             CStateMachine.ChangeState("CStateHome", false);
            
         }
@@ -354,7 +354,7 @@ public class UITableRule : MonoBehaviour
     void HandleBackLobbyEvent(int iEventID, System.Object args)
     {
         // Clears the table before the state change so no table data outlives the home screen.
-        if (mTable != null) mTable.Clear();
+        mTable.Clear();
         CStateMachine.ChangeState("CStateHome", false);
     }
 

@@ -92,6 +92,5 @@ namespace ClientProto
         CMD_PHONE_AUTH = 22,
         CMD_PHONE_REQ_AUTHCODE = 23,
         CMD_AGENT_CODE = 24,
-        CMD_AGENT_QUERY = 25,
     }
 }

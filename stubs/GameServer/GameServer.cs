@@ -18,13 +18,9 @@ public class GameServer
 	// Raised on a background thread for every text frame a client sends.
 	public event Action<string> Received;
 
-	private readonly string mHost;
-
-	// host: a loopback address (127.0.0.1 unless another one is given).
-	public GameServer(int port = 22322, string host = "127.0.0.1")
+	public GameServer(int port = 22322)
 	{
 		mPort = port;
-		mHost = host;
 	}
 
 	public int Port => mPort;
@@ -37,7 +33,7 @@ public class GameServer
 	public void Start()
 	{
 		mListener = new HttpListener();
-		mListener.Prefixes.Add("http://" + mHost + ":" + mPort + "/");
+		mListener.Prefixes.Add("http://127.0.0.1:" + mPort + "/");
 		mListener.Start();
 		Task.Run(() => AcceptLoop(mListener));
 	}

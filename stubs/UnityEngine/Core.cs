@@ -48,7 +48,6 @@ namespace UnityEngine
         internal readonly List<Component> comps = new List<Component>();
         internal readonly RectTransform tr;
         internal bool self = true, prefab, kept;
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -56,7 +55,6 @@ namespace UnityEngine
             comps.Add(tr);
             Runtime.roots.Add(tr);
         }
-        public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
         public Transform transform => tr;
         public GameObject gameObject => this;
         public bool activeSelf => self;
@@ -166,7 +164,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => Runtime.invokes.Add(new Runtime.Inv { mb = this, name = methodName, due = Time.time + time });
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform p;
         internal readonly List<Transform> kids = new List<Transform>();
@@ -201,7 +199,6 @@ namespace UnityEngine
         public Vector3 position { get => p is null ? lp : p.position + lp; set => lp = p is null ? value : value - p.position; }
         public Vector3 localPosition { get => lp; set => lp = value; }
         public Vector3 localScale { get => ls; set => ls = value; }
-        public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
     }
 
     public sealed class RectTransform : Transform
@@ -258,13 +255,13 @@ namespace UnityEngine
         private static string sPersistent;
         private static readonly List<string> sLines = new List<string>();
         // Folder holding Scenes/ and Resources/ (the scene/prefab lists, data files).
-        public static string DataPath { get; set; } = AppContext.BaseDirectory;
-        // Application.persistentDataPath (made on first use): env UNITY_PERSISTENT_DATA_PATH, else GameClientData in local app data.
+        public static string DataPath { get; } = AppContext.BaseDirectory;
+        // Application.persistentDataPath (made on first use): GameClientData in local app data unless set (the Player's --prefs).
         public static string PersistentDataPath
         {
             get
             {
-                sPersistent ??= Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") ?? System.IO.Path.Combine(
+                sPersistent ??= System.IO.Path.Combine(
                     Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GameClientData");
                 System.IO.Directory.CreateDirectory(sPersistent);
                 return sPersistent;
@@ -297,7 +294,6 @@ namespace UnityEngine
                     if (Runtime.Send(b, "Start") is IEnumerator e && b is MonoBehaviour mb) mb.StartCoroutine(e);
                 }
             foreach (var b in live) if (b.live && b.started) Runtime.Send(b, "Update");
-            foreach (var b in live) if (b.live && b.started) Runtime.Send(b, "LateUpdate");
             Runtime.RunRoutines(false);
             Runtime.RunInvokes();
             Runtime.RunRoutines(true);

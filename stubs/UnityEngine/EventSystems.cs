@@ -11,7 +11,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public GameObject pointerPress { get; set; }
-        public Vector2 position { get; set; }
     }
 
     public class UIBehaviour : MonoBehaviour { }

@@ -16,8 +16,8 @@ namespace UnityEngine
             if (type == typeof(GameObject) || type == typeof(Object)) return SceneLists.Prefab(path);
             if (typeof(Component).IsAssignableFrom(type)) { var go = SceneLists.Prefab(path); return go is null ? null : go.Get(type); }
             if (type != typeof(TextAsset)) return Blank(type, path);
-            var file = new[] { ".json", ".txt" }.Select(e => Path.Combine(Engine.DataPath, "Resources", path + e)).FirstOrDefault(File.Exists);
-            return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+            var file = Path.Combine(Engine.DataPath, "Resources", path + ".json");
+            return !File.Exists(file) ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
         }
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         // Blank assets named as Resources/<path>/clips.json lists them.

@@ -21,19 +21,15 @@ namespace GameClient.Tests
         public const int Port = 22322;
         private static readonly string[] s_ownAssemblies = { "UnityEngine", "Plugins", "GameClient", "Player", "protobuf-net" };
 
-        // The loopback address the server stand-in listens on; TEST_LOOPBACK_HOST (e.g. 127.0.0.5) lets
-        // several test runs on one machine keep apart.
-        public static readonly string Host = Environment.GetEnvironmentVariable("TEST_LOOPBACK_HOST") ?? "127.0.0.1";
-
         public GameServer Server { get; private set; }
         public string PrefsDir { get; }
         private readonly AssemblyLoadContext mContext;
         private readonly object mHost;
         private readonly Type mEngine;
 
-        public Game(string prefsDir = null, bool startServer = true, int port = Port, string firstScene = "Boot")
+        public Game(string prefsDir = null, bool startServer = true, string firstScene = "Boot")
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER_HOST", Host);
+            Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
             PrefsDir = prefsDir ?? Directory.CreateTempSubdirectory("prefs").FullName;
             mContext = new ProgramContext();
             Assembly player = mContext.LoadFromAssemblyName(new AssemblyName("Player"));
@@ -42,13 +38,13 @@ namespace GameClient.Tests
             mEngine.GetProperty("PersistentDataPath").SetValue(null, PrefsDir);
             mEngine.GetProperty("Output").SetValue(null, TextWriter.Null);
             mHost = Activator.CreateInstance(player.GetType("PlayerHost"), new object[] { true });
-            if (startServer) StartServer(port);
+            if (startServer) StartServer();
             Call("Start", firstScene);
         }
 
         public void StartServer(int port = Port)
         {
-            Server = new GameServer(port, Host);
+            Server = new GameServer(port);
             Server.Start();
         }
 
