@@ -178,7 +178,7 @@ namespace GameClient.Tests
             Server(game, 2, "{\"iCharId\":0,\"result\":true,\"showType\":1}");
             Assert.Equal("sprite=Poker13Card/7_square", Shows(game, Me + "mShowCards/mCompareMidImage/4"));
             Server(game, 2, "{\"iCharId\":0,\"result\":true,\"showType\":4,\"MinPaiList\":[{\"chairId\":1,\"firstList\":[114,113,112],\"middleList\":[211,210,209,208,207],\"lastList\":[306,305,304,303,302]}]}");
-            Assert.Equal("sprite=Poker13Card/12_square", Shows(game, Bob + "mMHeadImage/2"));
+            Assert.Equal("sprite=Poker13Card/12_square", Shows(game, Bob + "mMingPaiObj/mMHeadImage/2"));
             game.Cmd("click " + Me + "mShowCards/mNoChangeButton");
             Sent(game, 2, "\"showType\":3");
             Server(game, 2, "{\"iCharId\":0,\"result\":false,\"showType\":1}");
@@ -192,7 +192,7 @@ namespace GameClient.Tests
             Deal(game);
             Server(game, 3, "{\"compareSeq\":[" + Compare(0, 2, "[1]") + "," + Compare(1, -2, "[]") + "]}");
             game.Frames(1);
-            Assert.Equal("sprite=Poker13Card/12_blossom", Shows(game, Bob + "mSHeadImage/2"));
+            Assert.Equal("sprite=Poker13Card/12_blossom", Shows(game, Bob + "mCompareCardObj/mSHeadImage/2"));
             Assert.Equal("sprite=Poker13Card/add_2", Shows(game, Me + "mAddNumber/0/mNumberArray/0"));
             Assert.Equal("sprite=Poker13Card/cut_2", Shows(game, Bob + "mCutNumber/0/mNumberArray/0"));
             Assert.Equal("sprite=Poker13Card/Type/wulong2", Shows(game, Me + "mTypeImage/0/Type"));
@@ -244,6 +244,7 @@ namespace GameClient.Tests
             Push(game, "{\"cmd\":13,\"body\":{\"result\":true,\"userid\":\"1002\"}}", 102);
             Assert.Equal("sprite=Poker13Card/ready", Shows(game, Bob + "mIsReadyObj"));
             Assert.Null(Shows(game, Me + "mIsReadyObj"));
+            Assert.DoesNotContain("card_back", game.Screen());
         }
 
         [Fact]
