@@ -245,6 +245,7 @@ namespace GameClient.Tests
             Assert.Equal("sprite=Poker13Card/ready", Shows(game, Bob + "mIsReadyObj"));
             Assert.Null(Shows(game, Me + "mIsReadyObj"));
             Assert.DoesNotContain("card_back", game.Screen());
+            Assert.DoesNotContain("mHeadInfo", game.Screen());
         }
 
         [Fact]
