@@ -61,6 +61,7 @@ namespace GameClient.Tests
             Assert.DoesNotContain("mFaMaText", screen);
             Assert.Contains("TeenPattiTable/" + Pot + "\"20\"", screen);
             Assert.Contains(Me + "mUnOpenPoker/mPokerImageArray/2  sprite=TeenPatti/poker_back", screen);
+            Assert.Contains(Bob + "mUnOpenPoker/mPokerImageArray/2  sprite=TeenPatti/poker_back", screen);
             Assert.Contains(Me + "mSeeButton  sprite=TeenPatti/see", screen);
             Assert.Contains(Text(Bar + "mTeenPattiChaalText", "Blind"), screen);
         }
@@ -79,7 +80,7 @@ namespace GameClient.Tests
             Assert.Contains(Me + "mOpenCardArray/0  sprite=TeenPatti/1_black", screen);
             Assert.Contains(Me + "mOpenCardArray/1  sprite=TeenPatti/1_red", screen);
             Assert.Contains(Me + "mOpenCardArray/2  sprite=TeenPatti/1_blossom", screen);
-            Assert.DoesNotContain("poker_back", screen);
+            Assert.DoesNotContain(Me + "mUnOpenPoker", screen);
             Assert.Null(game.Find(Me + "mSeeButton"));
             Assert.Contains(Text(Bar + "mTeenPattiChaalText", "Chaal"), screen);
             Assert.Contains(Text(Bar + "mTeenPattiValueText", "20"), screen);
