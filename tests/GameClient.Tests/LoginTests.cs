@@ -25,10 +25,10 @@ namespace GameClient.Tests
         public void AccountLoginSendsNameAndPasswordAndTheAnswerBringsTheLobby()
         {
             using var game = Start();
-            game.Cmd("type UILogin/mLoginUsernameInputField alice");
-            game.Cmd("click UILogin/mLoginAccountButton");
-            game.Cmd("type UILogin/mLoginPasswordInputField pw1");
-            game.Cmd("click UILogin/mLoginAccountButton");
+            game.Cmd("type UILogin/mLoginObj/mLoginUsernameInputField alice");
+            game.Cmd("click UILogin/mLoginObj/mLoginAccountButton");
+            game.Cmd("type UILogin/mLoginObj/mLoginPasswordInputField pw1");
+            game.Cmd("click UILogin/mLoginObj/mLoginAccountButton");
             game.UntilSent(LoginCmd, "\"account\":\"alice\"", "\"password\":\"pw1\"");
             Assert.Equal(1, Sent(game, LoginCmd));
 
@@ -55,15 +55,15 @@ namespace GameClient.Tests
             using (var first = Start())
             {
                 prefs = first.PrefsDir;
-                first.Cmd("type UILogin/mLoginUsernameInputField alice");
-                first.Cmd("type UILogin/mLoginPasswordInputField pw1");
-                first.Cmd("click UILogin/mLoginAccountButton");
+                first.Cmd("type UILogin/mLoginObj/mLoginUsernameInputField alice");
+                first.Cmd("type UILogin/mLoginObj/mLoginPasswordInputField pw1");
+                first.Cmd("click UILogin/mLoginObj/mLoginAccountButton");
                 first.UntilSent(LoginCmd, "alice");
             }
             using var game = Start(prefs);
-            Assert.Contains("UILogin/mLoginUsernameInputField  input=\"alice\"", game.Screen());
+            Assert.Contains("UILogin/mLoginObj/mLoginUsernameInputField  input=\"alice\"", game.Screen());
             Assert.False(Shown(game, "mLoginCanvas"));
-            game.Cmd("click UILogin/mSelfLoginButton");
+            game.Cmd("click UILogin/mLoginObj/mSelfLoginButton");
             Assert.Contains("UILogin/mLoginCanvas/mAccountText  input=\"alice\"", game.Screen());
             Assert.Contains("UILogin/mLoginCanvas/mPasswordText  input=\"pw1\"", game.Screen());
             game.Cmd("type UILogin/mLoginCanvas/mAccountText bob");
@@ -75,8 +75,8 @@ namespace GameClient.Tests
         public void RegisterSendsTheAccountAndATrueAnswerLogsInWithIt()
         {
             using var game = Start();
-            game.Cmd("click UILogin/mSelfLoginButton");
-            game.Cmd("click UILogin/mRegisterButton");
+            game.Cmd("click UILogin/mLoginObj/mSelfLoginButton");
+            game.Cmd("click UILogin/mLoginObj/mRegisterButton");
             Assert.False(Shown(game, "mLoginCanvas"));
             game.Cmd("type UILogin/mRegisterCanvas/mRegisterUsernameInputField carol");
             game.Cmd("type UILogin/mRegisterCanvas/mRegisterPasswordInputField pw3");
@@ -92,7 +92,7 @@ namespace GameClient.Tests
         public void AFailedRegisterSendsNoLogin()
         {
             using var game = Start();
-            game.Cmd("click UILogin/mRegisterButton");
+            game.Cmd("click UILogin/mLoginObj/mRegisterButton");
             game.Cmd("type UILogin/mRegisterCanvas/mRegisterUsernameInputField carol");
             game.Cmd("click UILogin/mRegisterCanvas/mRegisterAccountButton");
             game.Cmd("type UILogin/mRegisterCanvas/mRegisterPasswordInputField pw3");
@@ -108,8 +108,8 @@ namespace GameClient.Tests
         public void PhoneSignUpSendsTheNicknameAndTheAuthAnswerLogsIn()
         {
             using var game = Start();
-            game.Cmd("click UILogin/mLoginButton");
-            Assert.False(Shown(game, "mLoginObj"));
+            game.Cmd("click UILogin/mLoginObj/mLoginButton");
+            Assert.Null(game.Find("mLoginUsernameInputField"));
             game.Cmd("type UILogin/mUICreateAccount/mNuberInputField 9876543210");
             game.Cmd("click UILogin/mUICreateAccount/mGetButton");
             game.UntilSent(AuthCodeCmd, "\"countryCode\":\"91\"", "\"phoneNum\":\"9876543210\"");
@@ -131,14 +131,14 @@ namespace GameClient.Tests
         public void PhoneSignUpNeedsANumberAndEveryFieldAndReturnsToLogin()
         {
             using var game = Start();
-            game.Cmd("click UILogin/mLoginButton");
+            game.Cmd("click UILogin/mLoginObj/mLoginButton");
             game.Cmd("click UILogin/mUICreateAccount/mNextButton");
             Assert.False(Shown(game, "mUICreateAccountDetail"));
             game.Cmd("click UILogin/mUICreateAccount/mReturnButton");
             Assert.False(Shown(game, "mUICreateAccount"));
             Assert.True(Shown(game, "mLoginObj"));
 
-            game.Cmd("click UILogin/mLoginButton");
+            game.Cmd("click UILogin/mLoginObj/mLoginButton");
             game.Cmd("type UILogin/mUICreateAccount/mNuberInputField 555");
             game.Cmd("click UILogin/mUICreateAccount/mNextButton");
             game.Cmd("type UILogin/mUICreateAccountDetail/mCodeInputField 1");
@@ -157,7 +157,7 @@ namespace GameClient.Tests
         public void PasswordResetSendsTheCodeRequestAndAuthOnceAllThreeAreFilled()
         {
             using var game = Start();
-            game.Cmd("click UILogin/mRequestPassword");
+            game.Cmd("click UILogin/mLoginObj/mRequestPassword");
             Assert.False(Shown(game, "mLoginObj"));
             game.Cmd("type UILogin/mUIRequestPassword/mNuberInputField 12345");
             game.Cmd("click UILogin/mUIRequestPassword/mGetButton");
@@ -178,7 +178,7 @@ namespace GameClient.Tests
         {
             using var game = Start();
             Assert.Contains(game.Logs, l => l.StartsWith("java: ") && l.Contains("FacebookLogin.Init()"));
-            game.Cmd("click UILogin/mWeChatButton");
+            game.Cmd("click UILogin/mLoginObj/mWeChatButton");
             game.UntilLog("FacebookLogin.login()");
             game.Cmd("send UILogin OnFacebookAuthCallback x,ID42,TOKEN42");
             game.UntilSent(LoginCmd, "\"openid\":\"ID42\"", "\"accesstoken\":\"TOKEN42\"", "\"channel\":1");
@@ -198,14 +198,14 @@ namespace GameClient.Tests
         public void AgreementOpensAndClosesAndTheCheckBoxSwaps()
         {
             using var game = Start();
-            game.Cmd("click UILogin/mUserProtoButton");
+            game.Cmd("click UILogin/mLoginObj/mUserProtoButton");
             game.Cmd("click UILogin/mUserProtoCanvas/mUserProtoCloseButton");
             Assert.False(Shown(game, "mUserProtoCanvas"));
-            game.Cmd("click UILogin/mCheckButton");
-            Assert.False(Shown(game, "mCheckButton"));
-            game.Cmd("click UILogin/mUnCheckButton");
-            Assert.True(Shown(game, "mCheckButton"));
-            Assert.False(Shown(game, "mUnCheckButton"));
+            game.Cmd("click UILogin/mLoginObj/mCheckButton");
+            Assert.False(Shown(game, "mLoginObj/mCheckButton"));
+            game.Cmd("click UILogin/mLoginObj/mUnCheckButton");
+            Assert.True(Shown(game, "mLoginObj/mCheckButton"));
+            Assert.False(Shown(game, "mLoginObj/mUnCheckButton"));
         }
 
         [Fact]
