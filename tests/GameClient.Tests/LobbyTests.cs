@@ -189,6 +189,8 @@ namespace GameClient.Tests
             ClickChild(game, "UILobby/mLobbyAbout/mLobbyAboutRuleList/mRoot", 1);
             Assert.Contains(root + "AboutRuleContent_2(Clone)/mContentText  text=\"麻将：", game.Screen());
             Assert.False(Shown(game, root + "AboutRuleContent_1(Clone)"));
+            ClickChild(game, "UILobby/mLobbyAbout/mLobbyAboutRuleList/mRoot", 2);
+            Assert.Contains(root + "AboutRuleContent_3(Clone)/Text  text=\"TeenPatti: each player", game.Screen());
         }
 
         [Fact]
