@@ -1,4 +1,5 @@
 // Stand-in for Unity's UI (UnityEngine.UI): plain holders of what the code sets; clicks reach Button and Toggle.
+using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -44,13 +45,28 @@ namespace UnityEngine.UI
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged { get; } = new ToggleEvent();
         [SerializeField] private bool m_IsOn;
+        public ToggleGroup group { get; set; }
         public bool isOn
         {
             get => m_IsOn;
-            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
+            set
+            {
+                // In a group one stays on: switching one on switches the others off, and the one on can't switch itself off.
+                if (m_IsOn == value || !value && group != null && !group.toggles.Exists(t => t != this && t.isOn)) return;
+                m_IsOn = value;
+                if (value && group != null) foreach (var t in group.toggles) if (t != this) t.isOn = false;
+                onValueChanged.Invoke(value);
+            }
         }
         public virtual void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && interactable) isOn = !isOn; }
+        private void OnEnable() => group?.toggles.Add(this);
+        private void OnDisable() => group?.toggles.Remove(this);
         protected internal override string ScreenInfo() => "toggle=" + (isOn ? "on" : "off");
+    }
+
+    public class ToggleGroup : UIBehaviour
+    {
+        internal readonly List<Toggle> toggles = new List<Toggle>();
     }
 
     public class InputField : Selectable
