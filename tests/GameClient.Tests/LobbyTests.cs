@@ -127,6 +127,22 @@ namespace GameClient.Tests
         }
 
         [Fact]
+        public void CreateRoomTogglesAreOneChoicePerSet()
+        {
+            using var game = Lobby();
+            game.Cmd("click UILobby/mCreateButton");
+            const string panel = "UILobby/mLobbyCreateRoom/mCreateRuleRoot/CreateRoomRule_1(Clone)/";
+            foreach (string toggle in new[] { "mToggle20Button", "mToggle10Button", "mToggle10Button", "mToggle2", "mToggle4", "mToggleNoButton", "mToggleYesButton",
+                "mToggleAAButton", "mToggleRoomOwnerButton", "mMaCardButton", "mMaCardCanvas/mToggleButton_1", "mMaCardCanvas/mToggleButton_2", "mMaCardCanvas/mToggleButton_1" })
+                game.Cmd("click " + panel + toggle);
+            Assert.Equal(new[] { "mMaCardCanvas/mToggleButton_1", "mToggle10Button", "mToggleMingPaiButton", "mToggleYesButton", "mToggle4", "mToggleRoomOwnerButton" },
+                game.Screen().Split('\n').Where(l => l.EndsWith("  toggle=on")).Select(l => l.Replace(panel, "").Replace("  toggle=on", "")));
+            game.Cmd("click " + panel + "mMaCardCanvas/mOkButton");
+            game.Cmd("click " + panel + "mCreateButton");
+            game.UntilSent("\"cmd\":10", "\"gamecount\":10", "\"playercount\":4", "\"payWay\":0", "\\\"bHasHorse\\\":true", "\\\"horseCardId\\\":410");
+        }
+
+        [Fact]
         public void ScoresShowEachGamesRecordsByTab()
         {
             using var game = Lobby();
