@@ -58,7 +58,7 @@ public class ActorManager : LMMonoSingleton<ActorManager> {
 
     public void SendLoginReq(string username, string password) {
         PlayerPrefs.SetString("_username", username);
-        PlayerPrefs.SetString("_password", password);
+        PlayerPrefs.SetString("_password", string.Empty);
 
         ClientProto.CS_CMD_LOGIN loginReq = new ClientProto.CS_CMD_LOGIN();
         loginReq.cmd = (int)ClientProto.command.CMD_LOGIN;
@@ -144,7 +144,7 @@ public class ActorManager : LMMonoSingleton<ActorManager> {
             ClientProto.SC_CMD_REGISTER registerRes = jsonMsg.Parse<ClientProto.SC_CMD_REGISTER>();
             if (registerRes.body.result) {
                 PlayerPrefs.SetString("_username", mRegisterUsername);
-                PlayerPrefs.SetString("_password", mRegisterPassword);
+                PlayerPrefs.SetString("_password", string.Empty);
                 SendLoginReq(mRegisterUsername, mRegisterPassword);
             } else {
                 Debug.LogError("Register Account Failed !!!");

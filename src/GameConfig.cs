@@ -92,9 +92,9 @@ public class GameConfig
             case 2:
                 strColor = "#ffdf3dff";
                 break;
-            //- 3.深綠(12,97,5)
+            //- 3.深綠(12,97,61)
             case 3:
-                strColor = "#0c6105ff";
+                strColor = "#0c613dff";
                 break;
             //- 4.紅棕(140,42,8)
             case 4:
@@ -112,9 +112,9 @@ public class GameConfig
             case 7:
                 strColor = "#888888ff";
                 break;
-            //- 8.大紅(216,35,30)
+            //- 8.大紅(216,37,30)
             case 8:
-                strColor = "#d8231eff";
+                strColor = "#d8251eff";
                 break;
             //- 9.草綠(62,192,10)
             case 9:

@@ -31,6 +31,7 @@ public class LobbyManager : LMMonoSingleton<LobbyManager> {
     public void Clear() {
         mIsInGame = false;
         mRoomDetail = null;
+        mMemberIcon.Clear();
     }
 
     public ClientProto.RoomDetail GetRoomDetail() {
@@ -161,8 +162,12 @@ public class LobbyManager : LMMonoSingleton<LobbyManager> {
             if (null == mRoomDetail.memberlist[i].icon || mRoomDetail.memberlist[i].icon.Length == 0) {
                 continue;
             }
-            WWW getHeadIcon = new WWW(mRoomDetail.memberlist[i].icon);
+            using WWW getHeadIcon = new WWW(mRoomDetail.memberlist[i].icon);
             yield return getHeadIcon;
+            if (!string.IsNullOrEmpty(getHeadIcon.error)) {
+                Debug.LogError("CacheMemberIcon : " + getHeadIcon.error);
+                continue;
+            }
             Texture2D tex = new Texture2D(64, 64, TextureFormat.RGB24, false);
             getHeadIcon.LoadImageIntoTexture(tex);
             Sprite sptrite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));

@@ -810,6 +810,6 @@ public class LpmjTable : BaseTable
 
     public override void Clear()
     {
-
+        LobbyManager.GetInstance().Clear();
     }
 }  

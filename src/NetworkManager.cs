@@ -112,9 +112,13 @@ public static class NetworkManager
 	{
 		if (mJsonMessageDelegateMap != null && callback != null)
 		{
-			// Clears the slot regardless of which callback is passed, so removing also drops a
-			// listener registered by someone else for the same id.
-			mJsonMessageDelegateMap[cmdID] = null;
+			// Clears the slot only if it still holds this callback, so a listener registered by
+			// someone else for the same id stays.
+			JsonMessageDelegate current;
+			if (mJsonMessageDelegateMap.TryGetValue(cmdID, out current) && current == callback)
+			{
+				mJsonMessageDelegateMap[cmdID] = null;
+			}
 		}
 	}
 
@@ -130,7 +134,11 @@ public static class NetworkManager
 	{
 		if (mJsonMessageDelegateMapGS != null && callback != null)
 		{
-			mJsonMessageDelegateMapGS[cmdID] = null;
+			JsonMessageDelegate current;
+			if (mJsonMessageDelegateMapGS.TryGetValue(cmdID, out current) && current == callback)
+			{
+				mJsonMessageDelegateMapGS[cmdID] = null;
+			}
 		}
 	}
 
@@ -191,28 +199,27 @@ public static class NetworkManager
 
 	private static void OnWebSocketError(string strErrMsg)
 	{
-		// Status is only updated when a close listener is attached.
+		mConnectStatus = enConnectStatus.enConnectStatus_DisConnected;
 		if (mCloseEvent != null)
 		{
-			mConnectStatus = enConnectStatus.enConnectStatus_DisConnected;
 			mCloseEvent(strErrMsg);
 		}
 	}
 
 	private static void OnWebSocketConnectResult(string strResult)
 	{
+		// An empty or null result string means success; any text is the failure reason.
+		bool bRtn = (strResult == null || strResult.Length == 0);
+		if (bRtn == true)
+		{
+			mConnectStatus = enConnectStatus.enConnectStatus_Connected;
+		}
+		else
+		{
+			mConnectStatus = enConnectStatus.enConnectStatus_DisConnected;
+		}
 		if (mConnectEvent != null)
 		{
-			// An empty or null result string means success; any text is the failure reason.
-			bool bRtn = (strResult == null || strResult.Length == 0);
-			if (bRtn == true)
-			{
-				mConnectStatus = enConnectStatus.enConnectStatus_Connected;
-			}
-			else
-			{
-				mConnectStatus = enConnectStatus.enConnectStatus_DisConnected;
-			}
 			mConnectEvent(bRtn);
 		}
 	}

@@ -68,6 +68,7 @@ public class ShopManager : LMMonoSingleton<ShopManager>
 		yield return 1;  
 
 		var data = texture.EncodeToJPG();
+		Destroy(texture);
 		// Same file is overwritten on every share.
 		string strJpgPath = Application.persistentDataPath + "/tmpShare.jpg";
 		System.IO.File.WriteAllBytes(strJpgPath, data);

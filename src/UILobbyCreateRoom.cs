@@ -107,11 +107,10 @@ public class UILobbyCreateRoom : MonoBehaviour
             }
         }
 
-        if (stActorInfo.mGameList != null && stActorInfo.mGameList.Count > 0)
+        // Only loaded prefabs are in the dictionary, so a first game without one shows no panel.
+        if (stActorInfo.mGameList != null && stActorInfo.mGameList.Count > 0 && mRuleConfigDic.ContainsKey(stActorInfo.mGameList[0].gameid))
         {
             string strGameID = stActorInfo.mGameList[0].gameid;
-            // Throws when the first game had no rule prefab, since only loaded prefabs are added
-            // to the dictionary.
             mRuleConfigDic[strGameID].GetComponent<UILobbyCreateRoomConfig>().SetDisplay(strGameID);
             mRuleConfigDic[strGameID].SetActive(true);
         }

@@ -52,6 +52,11 @@ public class UILogo : MonoBehaviour
 	{
         // 大厅
         int index = PlayerPrefs.GetInt("_SERVER_INDEX_", 0);
+        // A server picked in an earlier run brings its address along with its port.
+        if (PlayerPrefs.HasKey("_SERVER_INDEX_"))
+        {
+            HandleUrlEvent(index);
+        }
         int port = mDefaultPort;
         switch (index)
 		{

@@ -26,6 +26,10 @@ public static class WebSocketImp
 	public static void Connect(string strUri,bool bUseByte)
 	{
 		mUseByte = bUseByte;
+		if (mWebSocket != null)
+		{
+			mWebSocket.Close();
+		}
 		mWebSocket = new WebSocket(new Uri(strUri));
 		Coroutiner.StartCoroutine(AsyncCoroutine());
 	}
@@ -135,8 +139,9 @@ public static class WebSocketImp
 			return;
 		}
 
-		// Drains every queued frame this frame; stops at the first null receive.
-		while(true)
+		// Drains every queued frame this frame; stops at the first null receive, or when a handler
+		// has closed the socket.
+		while(mWebSocket != null)
 		{
 			if (mUseByte == true)
 			{

@@ -33,5 +33,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Set(key, value);
         public static string GetString(string key, string defaultValue) => Prefs().TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) => Set(key, value);
+        public static bool HasKey(string key) => Prefs().ContainsKey(key);
     }
 }

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         private static readonly HttpClient sClient = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private volatile bool mDone;
@@ -37,5 +37,6 @@ namespace UnityEngine
         // Nothing is drawn, so the texture is left as it is.
         public void LoadImageIntoTexture(Texture2D texture) { }
         public override bool keepWaiting => !mDone;
+        public void Dispose() { }
     }
 }

@@ -118,6 +118,17 @@ namespace GameClient.Tests
         }
 
         [Fact]
+        public void CreateRoomOpensWhenTheFirstGameHasNoRulePanel()
+        {
+            using var game = new Game();
+            game.LogIn();
+            game.Push("{\"cmd\":3,\"body\":{\"gamelist\":[{\"gameid\":\"2\",\"name\":\"lpmj\"},{\"gameid\":\"1\",\"name\":\"13z\"}]}}");
+            game.Cmd("click UILobby/mCreateButton");
+            Assert.True(Shown(game, "UILobby/mLobbyCreateRoom"));
+            Assert.DoesNotContain(game.Logs, l => l.StartsWith("KeyNotFoundException"));
+        }
+
+        [Fact]
         public void CreateRoomTogglesAreOneChoicePerSet()
         {
             using var game = Lobby();

@@ -65,10 +65,12 @@ namespace GameClient.Tests
             Assert.False(Shown(game, "mLoginCanvas"));
             game.Cmd("click UILogin/mLoginObj/mSelfLoginButton");
             Assert.Contains("UILogin/mLoginCanvas/mAccountText  input=\"alice\"", game.Screen());
-            Assert.Contains("UILogin/mLoginCanvas/mPasswordText  input=\"pw1\"", game.Screen());
+            Assert.Contains("UILogin/mLoginCanvas/mPasswordText  input=\"\"", game.Screen());
+            Assert.DoesNotContain("pw1", System.IO.File.ReadAllText(System.IO.Path.Combine(prefs, "PlayerPrefs.json")));
             game.Cmd("type UILogin/mLoginCanvas/mAccountText bob");
+            game.Cmd("type UILogin/mLoginCanvas/mPasswordText pw2");
             game.Cmd("click UILogin/mLoginCanvas/mSignButton");
-            game.UntilSent(LoginCmd, "\"account\":\"bob\"", "\"password\":\"pw1\"");
+            game.UntilSent(LoginCmd, "\"account\":\"bob\"", "\"password\":\"pw2\"");
         }
 
         [Fact]
@@ -84,6 +86,7 @@ namespace GameClient.Tests
             game.UntilSent("{\"cmd\":2,", "\"account\":\"carol\"", "\"password\":\"pw3\"");
             game.Push("{\"cmd\":2,\"body\":{\"result\":true}}");
             game.UntilSent(LoginCmd, "\"account\":\"carol\"", "\"password\":\"pw3\"");
+            Assert.DoesNotContain("pw3", System.IO.File.ReadAllText(System.IO.Path.Combine(game.PrefsDir, "PlayerPrefs.json")));
             game.Cmd("click UILogin/mRegisterCanvas/mRegisterBackButton");
             Assert.False(Shown(game, "mRegisterCanvas"));
         }

@@ -47,6 +47,7 @@ namespace GameClient.Tests
                 again.Frames(0.5f);
                 again.Cmd("click UILogo/mOkButton");
                 again.Until(() => again.Server.ClientCount == 1, "the kept server index");
+                Assert.Contains(again.Logs, l => l.Contains("Begin Connet : game-server.example:22422"));
             }
         }
 

@@ -125,6 +125,29 @@ namespace GameClient.Tests
         }
 
         [Fact]
+        public void LeavingAMahjongRoomForgetsItsMembersIcons()
+        {
+            using var icons = new System.Net.HttpListener();
+            icons.Prefixes.Add("http://127.0.0.1:22399/");
+            icons.Start();
+            System.Threading.Tasks.Task.Run(async () => { while (true) (await icons.GetContextAsync()).Response.Close(new byte[] { 1 }, false); });
+            object lobby = null;
+            System.Func<object> icon = () => lobby.GetType().GetMethod("GetMemberIcon").Invoke(lobby, new object[] { 1 });
+            using var game = new Game();
+            game.EnterRoom("2", "{}", "{\"id\":\"1001\",\"name\":\"alice\",\"chair\":0},{\"id\":\"1002\",\"name\":\"bob\",\"chair\":1,\"icon\":\"http://127.0.0.1:22399/bob.png\"}");
+            lobby = game.Singleton("LobbyManager");
+            game.Until(() => icon() != null, "bob's icon");
+            game.Cmd("click UITableRule/mBackButton");
+            game.Cmd("click " + Quit + "mMasterRoot/mLeaveButton");
+            game.Push("{\"cmd\":14,\"body\":{\"userid\":\"1001\",\"remain\":1}}");
+            game.UntilScreen("scene: Lobby");
+            game.Push("{\"cmd\":9,\"body\":{\"result\":true,\"roominfo\":{\"roomid\":\"654321\",\"gameid\":\"2\",\"privaterule\":\"{}\",\"memberlist\":[{\"id\":\"1001\",\"name\":\"alice\",\"chair\":0},{\"id\":\"1003\",\"name\":\"carol\",\"chair\":1}]}}}");
+            game.UntilScreen("scene: Level_2");
+            game.Frames(0.5f);
+            Assert.Null(icon());
+        }
+
+        [Fact]
         public void DismissVoteShowsTheChoicesAndSendsTheAnswer()
         {
             using var game = new Game();

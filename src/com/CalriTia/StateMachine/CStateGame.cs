@@ -45,6 +45,7 @@ namespace com.CalriTia.StateMachine
 
         public void OnStateLeave()
         {
+            SceneManager.sceneLoaded -= HandleSceneLoaded;
             Resources.UnloadUnusedAssets();
         }
 

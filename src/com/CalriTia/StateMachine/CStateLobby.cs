@@ -34,6 +34,7 @@ namespace com.CalriTia.StateMachine
 
         public void OnStateLeave()
         {
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded -= HandleSceneLoaded;
         }
 
         public void OnStateOverride() { }
