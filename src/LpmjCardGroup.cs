@@ -55,7 +55,6 @@ public class LpmjCardGroup : MonoBehaviour
             bool bChi = !bChiShown && group.chiCard != 0 && card == group.chiCard;
             bChiShown |= bChi;
             bool bBao = card == mPlayer.mLpmjTable.mMagicCard;
-            mCardList[i].mValueImage.gameObject.SetActive(true);
             if (bResult)
             {
                 mCardList[i].UpdateResultDisplay(card, bChi, bBao);

@@ -66,7 +66,8 @@ public class LpmjCardGroupCard : MonoBehaviour
 
     public void UpdateDisplay(int iCardID, bool chiFlag, bool baoFlag)
     {
-        // ID 0 hides the face and both flags and leaves the background showing.
+        // ID 0 hides the face and both flags and leaves the background showing; any other ID
+        // shows the face again.
         if(iCardID == 0)
         {
             mValueImage.gameObject.SetActive(false);
@@ -74,6 +75,7 @@ public class LpmjCardGroupCard : MonoBehaviour
             mBaoFlag.gameObject.SetActive(false);
             return;
         }
+        mValueImage.gameObject.SetActive(true);
         int iValue = (iCardID & 0xf0) >> 4;
         int iOffset = iCardID & 0x0f;
         Sprite oSprite = null;

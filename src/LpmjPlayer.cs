@@ -65,6 +65,7 @@ public class LpmjPlayer : MonoBehaviour {
 
     private SC_SUBS_OPERATE_NOTIFY mOperateNotify;
     private AudioSource mPlayerAudioSource;
+    private Coroutine mWaitTimeCoroutine;
 
     void Start() {
         mPlayerAudioSource = gameObject.AddComponent<AudioSource>();
@@ -131,8 +132,8 @@ public class LpmjPlayer : MonoBehaviour {
 
     private void HandleChatMsgEvent(int iEventID, object args) {
 
-        // Any bubble still showing is hidden before the new message is handled. Earlier WaitTime
-        // coroutines keep running, so they may hide the new bubble early.
+        // Any bubble still showing is hidden before the new message is handled, and its WaitTime
+        // coroutine is stopped below so that it cannot hide the new bubble early.
         if (mChatCommonObj != null) {
             mChatCommonObj.SetActive(false);
         }
@@ -185,7 +186,10 @@ public class LpmjPlayer : MonoBehaviour {
             }
         }
 
-        StartCoroutine(WaitTime(2.5f));
+        if (mWaitTimeCoroutine != null) {
+            StopCoroutine(mWaitTimeCoroutine);
+        }
+        mWaitTimeCoroutine = StartCoroutine(WaitTime(2.5f));
     }
 
     IEnumerator WaitTime(float fTime) {

@@ -486,7 +486,7 @@ public class LpmjTable : BaseTable
 
     /// <summary>
     /// mMasterChair must be set before the view-to-chair mapping runs. GetMasterRoomMember returns
-    /// null if the local user is not in the member list, and bReady is read from that result.
+    /// null if the local user is not in the member list, and then no play button is offered.
     /// </summary>
     private void doRoomUpdate()
     {
@@ -497,7 +497,7 @@ public class LpmjTable : BaseTable
             mPlayerList[i].updateRoomDisplay();
         }
         RoomMember masterRoomMember = GetMasterRoomMember();
-        mPlayButton.gameObject.SetActive(!masterRoomMember.bReady);
+        mPlayButton.gameObject.SetActive(masterRoomMember != null && !masterRoomMember.bReady);
     }
 
     private RoomMember GetMasterRoomMember()

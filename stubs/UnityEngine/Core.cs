@@ -160,6 +160,7 @@ namespace UnityEngine
             Runtime.Step(co);
             return co;
         }
+        public void StopCoroutine(Coroutine routine) => Runtime.Stop(c => c == routine);
         public void StopAllCoroutines() => Runtime.Stop(c => c.owner == this);
         public void Invoke(string methodName, float time) => Runtime.invokes.Add(new Runtime.Inv { mb = this, name = methodName, due = Time.time + time });
     }

@@ -192,6 +192,18 @@ namespace GameClient.Tests
             Send(game, 7, "{\"chair\":1,\"operate\":4,\"operateCard\":17,\"isAnGang\":true,\"leftHandCardCnt\":10}");
             Assert.NotNull(game.Find(P2 + "mCardGroupRoot/CardGroup0/Card3"));
             Assert.DoesNotContain(P2 + "mCardGroupRoot", game.Screen());
+            Send(game, 8, "{\"isInGame\":true,\"statusPlay\":{\"bankUser\":1,\"curUser\":1,\"magicIndex\":4,\"leftcardcnt\":50,\"playerInfoList\":[{\"chiar\":0,\"handCardCount\":13,\"handCardList\":"
+                + Hand13 + "},{\"chiar\":1,\"handCardCount\":11,\"cardGroupList\":[{\"groupType\":2,\"cardList\":[18,18,18]}]}]}}");
+            Assert.Contains(P2 + "mCardGroupRoot/CardGroup0/Card0/Value  sprite=Lpmj/font_small/font_1_2", game.Screen());
+        }
+
+        [Fact]
+        public void ARoomUpdateWithoutTheLocalPlayerOffersNoPlay()
+        {
+            using var game = Table();
+            game.Push("{\"cmd\":9,\"body\":{\"result\":true,\"roominfo\":{\"roomid\":\"123456\",\"gameid\":\"2\",\"privaterule\":\"{}\",\"memberlist\":[{\"id\":\"1002\",\"name\":\"bob\",\"chair\":1}]}}}");
+            Assert.DoesNotContain(game.Logs, l => l.StartsWith("NullReferenceException"));
+            Assert.Null(game.Find("UITableRule/mPlayButton"));
         }
 
         private const string Conclude = "{\"totalGameCnt\":8,\"finishGameCnt\":FIN,\"huCard\":5,\"huProvide\":1,\"resultList\":["
@@ -275,10 +287,15 @@ namespace GameClient.Tests
         public void ChatShowsOverTheSpeakersSeatForAWhile()
         {
             using var game = Table();
-            game.Push("{\"cmd\":18,\"body\":{\"playerId\":\"1002\",\"content\":{\"type\":2,\"tent\":\"5\"}}}");
+            const string bob = "{\"cmd\":18,\"body\":{\"playerId\":\"1002\",\"content\":{\"type\":2,\"tent\":\"5\"}}}";
+            game.Push(bob);
             game.UntilScreen(P2 + "mChatCommonObj/Text  text=\"不要走，决战到天亮\"");
             Assert.Null(game.Find(P0 + "mChatCommonObj"));
-            game.Frames(2.5f);
+            game.Frames(1.5f);
+            game.Push(bob);
+            game.Frames(1.2f);
+            Assert.Contains(P2 + "mChatCommonObj", game.Screen());
+            game.Frames(1.5f);
             Assert.DoesNotContain("mChatCommonObj", game.Screen());
             game.Push("{\"cmd\":18,\"body\":{\"playerId\":\"1001\",\"content\":{\"type\":3,\"tent\":\"3\"}}}");
             game.UntilScreen(P0 + "mEmotionObj/Image  sprite=Emoj/emoj_01");
