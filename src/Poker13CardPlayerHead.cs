@@ -55,6 +55,7 @@ public class Poker13CardPlayerHead : MonoBehaviour
 
     private bool mOpenInfo = false;
     private string mUserID = string.Empty;
+    private Coroutine mWaitTimeCoroutine;
 
     void Start()
     {
@@ -144,6 +145,10 @@ public class Poker13CardPlayerHead : MonoBehaviour
             mHeadInfoNameText.text = data.mName;
         }
 
+        // Activating the head here is what makes CanPlay on the owning seat return true. It comes
+        // before the download, since a coroutine cannot start on an inactive object.
+        this.gameObject.SetActive(true);
+
         // A null or empty url uses mHeadSprite from the data, and nothing is downloaded.
         if ((data.mImageUrl != null && data.mImageUrl.Length <= 0) ||
             data.mImageUrl == null)
@@ -167,15 +172,17 @@ public class Poker13CardPlayerHead : MonoBehaviour
         {
             mHeadInfoIPText.text = data.mIP;
         }
-
-        // Activating the head here is what makes CanPlay on the owning seat return true.
-        this.gameObject.SetActive(true);
     }
 
     IEnumerator SetHeadICon(string strUrl)
     {
-        WWW getHeadIcon = new WWW(strUrl);
+        using WWW getHeadIcon = new WWW(strUrl);
         yield return getHeadIcon;
+        if (!string.IsNullOrEmpty(getHeadIcon.error))
+        {
+            Debug.LogError("SetHeadICon : " + getHeadIcon.error);
+            yield break;
+        }
 
         // LoadImageIntoTexture resizes the texture to the downloaded image, so 64 by 64 is only
         // the starting size.
@@ -260,8 +267,12 @@ public class Poker13CardPlayerHead : MonoBehaviour
                 }
             }
 
-            // Each message starts its own 2.5 second timer, which hides both bubbles when it ends.
-            StartCoroutine(WaitTime(2.5f));
+            // Each message restarts the 2.5 second timer, which hides both bubbles when it ends.
+            if (mWaitTimeCoroutine != null)
+            {
+                StopCoroutine(mWaitTimeCoroutine);
+            }
+            mWaitTimeCoroutine = StartCoroutine(WaitTime(2.5f));
         }
     }
 

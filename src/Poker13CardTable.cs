@@ -184,19 +184,21 @@ public class Poker13CardTable : BaseTable
         }
 
         ClientProto.RoomMember[] roomMemberList = roomDetail.memberlist;
-        // Member entry i is shown at seat i, so the member array is taken to be in chair order.
-        // Seats beyond the member count keep their previous head display.
+        // Seat i shows the member in chair i; a seat with no member hides its head and ready mark.
         for (int i = 0; i < mPlayerList.Count; i++)
         {
 
             if (roomMemberList != null)
             {
-                if (i >= roomMemberList.Length)
+                ClientProto.RoomMember roomMember = System.Array.Find(roomMemberList, member => member.chair == i);
+                if (roomMember == null)
                 {
+                    mPlayerList[i].mPoker13CardPlayerHead.gameObject.SetActive(false);
+                    mPlayerList[i].SetReady(false);
                     continue;
                 }
 
-                mPlayerList[i].SetHeadDisplay(roomMemberList[i], roomDetail.ownerid);
+                mPlayerList[i].SetHeadDisplay(roomMember, roomDetail.ownerid);
             }
         }
     }

@@ -239,8 +239,11 @@ namespace GameClient.Tests
             Assert.Equal("text=\"道数: -5\"", Shows(game, Bob + "mPoker13CardPlayerHead/mPlayerScoreText"));
             Assert.Equal("text=\"2/8\"", Shows(game, "UITableRule/mTableRoomInfo/mRoundsText"));
             Push(game, "{\"cmd\":9,\"body\":{\"result\":true,\"roominfo\":{\"roomid\":\"123456\",\"ownerid\":\"1001\",\"gameid\":\"1\",\"playercount\":4,\"gamecount\":8,\"memberlist\":["
-                + "{\"id\":\"1001\",\"name\":\"alice\",\"chair\":0},{\"id\":\"1002\",\"name\":\"bob\",\"chair\":1},{\"id\":\"1003\",\"name\":\"carol\",\"chair\":2,\"bReady\":true}]}}}", 107);
+                + "{\"id\":\"1001\",\"name\":\"alice\",\"chair\":0},{\"id\":\"1003\",\"name\":\"carol\",\"chair\":2,\"bReady\":true,\"icon\":\"http://127.0.0.1:1/carol.png\"},{\"id\":\"1002\",\"name\":\"bob\",\"chair\":1}]}}}", 107);
             Assert.Equal("text=\"carol\"", Shows(game, "Poker13CardTable/mPoker13CardPlayerArray/2/mPoker13CardPlayerHead/mPlayerNameText"));
+            Assert.Equal("text=\"bob\"", Shows(game, Bob + "mPoker13CardPlayerHead/mPlayerNameText"));
+            game.UntilLog("SetHeadICon : ");
+            Assert.DoesNotContain(game.Logs, l => l.StartsWith("Coroutine couldn't be started"));
             Assert.Equal("sprite=Poker13Card/ready", Shows(game, "Poker13CardTable/mPoker13CardPlayerArray/2/mIsReadyObj"));
             Push(game, "{\"cmd\":13,\"body\":{\"result\":true,\"userid\":\"1002\"}}", 102);
             Assert.Equal("sprite=Poker13Card/ready", Shows(game, Bob + "mIsReadyObj"));
