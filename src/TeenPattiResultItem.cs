@@ -90,8 +90,13 @@ public class TeenPattiResultItem : MonoBehaviour
     {
         // The texture is created at 94x94, and LoadImageIntoTexture then resizes it to the
         // downloaded image.
-        var getHeadIcon = new WWW(strUrl);
+        using var getHeadIcon = new WWW(strUrl);
         yield return getHeadIcon;
+        if (!string.IsNullOrEmpty(getHeadIcon.error))
+        {
+            Debug.LogError("SetHeadICon : " + getHeadIcon.error);
+            yield break;
+        }
         Texture2D tex = new Texture2D(94, 94, TextureFormat.ARGB32, false);
         getHeadIcon.LoadImageIntoTexture(tex);
         mIconImage.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
